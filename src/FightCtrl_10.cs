@@ -1,0 +1,117 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Level that hosts a FightCtrl_6 on the same object, sharing its score and its end and restart
+/// handling.
+/// </summary>
+public class FightCtrl_10 : FightBase
+{
+
+    FightCtrl_6 fightCtrl_6;
+
+    protected override void OnStart()
+    {
+        Init();
+        Go(0);
+    }
+
+
+    public override void Init(int TheGkId = 0, int Type = 0)
+    {
+        base.Init(TheGkId, 0);    //15号关卡 type is 0       
+
+        isOver = false;
+    }
+
+    public override void Go(int type = 0)
+    {
+        // GKType 1 makes the hosted controller route its score, end and spawn limit back to this
+        // level.
+        SingleClass<GameInit>.Instance.GKType = 1;
+        fightCtrl_6 = gameObject.AddComponent<FightCtrl_6>();      //修改7号，为了配合这个异类关卡
+        fightCtrl_6.Score = Score;
+        // The hosted controller is registered with FightCtrol before it is initialised and
+        // started.
+        GameObject.Find("FightCtrl").GetComponent<FightCtrol>().The_fightCtrl = fightCtrl_6;
+        fightCtrl_6.Init(6, 0);
+        if (SingleClass<GameInit>.Instance.InFightType == 1)
+        {
+            fightCtrl_6.GoDeleaGo(1);
+        }
+        else if (SingleClass<GameInit>.Instance.InFightType == 0)
+        {
+            fightCtrl_6.Go(1);
+            fightCtrl_6.GoChange();
+        }
+
+    }
+
+    public void AddScore(int theScore)    //绘制15时顶部积分使用
+    {
+        Score += theScore;
+    }
+
+    public override void Over()
+    {
+        base.Over();
+        if (fightCtrl_6 != null)
+        {
+            fightCtrl_6.TheOver();
+        }
+        ShakeCamare();
+    }
+
+
+    /// <summary>
+    /// Only objects tagged BigBall are removed, so the rest of the scene stays.
+    /// </summary>
+    public override void OnClearGameScene()  //这个方法不能放在上一个方法中，因为根本代表不了小球
+    {
+        UITopWeiget.Instance.gameObject.SetActive(false);
+        clearCount = 0;
+        childCount = ParentTransform.childCount;
+        clearTr = null;
+        for (int i = 0; i < childCount; ++i)
+        {
+            clearTr = ParentTransform.GetChild(i);
+            if (clearTr != null && clearTr.tag.Equals("BigBall"))
+            {
+                clearCount++;
+                Destroy(clearTr.gameObject);
+            }
+        }
+    }
+
+    public override void Again(bool a_initData, bool a_clearGameScene = true)
+    {
+        base.Again(a_initData, true);
+        if (a_initData)    //重置游戏
+        {
+            if (fightCtrl_6 != null)
+            {
+                fightCtrl_6.TheAgain(a_initData);
+                Destroy(fightCtrl_6);
+                fightCtrl_6 = null;
+            }
+            // A full reset tears down the hosted controller and builds a new one after a short
+            // delay.
+            StartCoroutine(TheGo());
+        }
+        else   //连续游戏
+        {
+            fightCtrl_6.TheAgain(a_initData);
+        }
+    }
+    IEnumerator TheGo()      //这样把全尺寸动画的时间１秒少了０．１
+    {
+        yield return new WaitForSeconds(0.1f);
+
+        SingleClass<GameInit>.Instance.InFightType = 0;
+        Init();
+        Go(0);
+
+    }
+
+}

@@ -1,0 +1,14 @@
+/*
+ * Shell script build phase, built from its GUID and parsed dictionary.
+ */
+namespace UnityEditor.XCodeEditor
+{
+	public class PBXShellScriptBuildPhase : PBXBuildPhase
+	{
+		public PBXShellScriptBuildPhase( string guid, PBXDictionary dictionary ) : base( guid, dictionary )
+		{
+		}
+		
+		
+	}
+}
