@@ -491,7 +491,7 @@ public class FightBase : FightBaseBase
         }
     }
 
-    protected void ShakeCamare(int type)
+    protected void ShakeCamare(int type = 0)
     {
         // CameraShake is added the first time it is needed and reused after that.
         CameraShake cameraShake = FightCamera.GetComponent<CameraShake>();

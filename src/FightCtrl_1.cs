@@ -382,7 +382,7 @@ public class FightCtrl_1 : FightBase
         // Random_lr picks which colour drops on which side; the iOS build always gets white on the
         // left.
         int Random_lr = Random.Range(0, 2);
-        if (SingleClass<GameInit>.Instance.APKtype == FightAPKtype.IOS)   //是否是ios，如果是ios那么规定是只有左边.
+        if (SingleClass<GameInit>.Instance.APKtype == APKType.IOS)   //是否是ios，如果是ios那么规定是只有左边.
         {
             Random_lr = 0;
         }

@@ -334,7 +334,7 @@ public class FightCtrl_3 : FightBase
 		// type picks which colour's bar comes in high. APK_TWO always uses layout 0.
 		int type = UnityEngine.Random.Range (0, 2);
 
-		if (SingleClass<GameInit>.Instance.APKtype == GameInit.APK_TYPE.APK_TWO) {
+		if (SingleClass<GameInit>.Instance.APKtype == APKType.APK_TWO) {
 			type = 0;
 		}
 

@@ -1,4 +1,3 @@
-using SQLite4Unity3d;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Timeline;

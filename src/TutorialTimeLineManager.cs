@@ -215,11 +215,11 @@ public class TutorialTimeLineManager : MonoBehaviour
         // is cleared. The analytics pair is sent only while the flag is still set and the level
         // was played at most threshold times. Example with threshold 3: PlayedCountLevel2 = 2
         // sends both events, then isShowTutorialLevel2 becomes false.
-        if (successTime >= Normerix1OnlineManager.GameSuccesTime)
+        if (successTime >= Yodo1OnlineManager.GameSuccesTime)
         {
             switch (GameInit.Instance.LevelID) {
                 case 1:
-                    if (GameDataManager.isShowTutorialLevel1 && GameDataManager.PlayedCountLevel1 <= Normerix1OnlineManager.GameSuccesTime)
+                    if (GameDataManager.isShowTutorialLevel1 && GameDataManager.PlayedCountLevel1 <= Yodo1OnlineManager.GameSuccesTime)
                     {
                         //发送成就埋点
                         AnalyticsTutorialTimeLine(GameDataManager.PlayedCountLevel1, GameDataManager.WacthedTutorialLevel1);
@@ -228,7 +228,7 @@ public class TutorialTimeLineManager : MonoBehaviour
                     break;
 
                 case 2:
-                    if (GameDataManager.isShowTutorialLevel2 && GameDataManager.PlayedCountLevel2 <= Normerix1OnlineManager.GameSuccesTime)
+                    if (GameDataManager.isShowTutorialLevel2 && GameDataManager.PlayedCountLevel2 <= Yodo1OnlineManager.GameSuccesTime)
                     {
                         //发送成就埋点
                         AnalyticsTutorialTimeLine(GameDataManager.PlayedCountLevel2, GameDataManager.WacthedTutorialLevel2);
@@ -237,7 +237,7 @@ public class TutorialTimeLineManager : MonoBehaviour
                     break;
 
                 case 3:
-                    if (GameDataManager.isShowTutorialLevel3 && GameDataManager.PlayedCountLevel3 <= Normerix1OnlineManager.GameSuccesTime)
+                    if (GameDataManager.isShowTutorialLevel3 && GameDataManager.PlayedCountLevel3 <= Yodo1OnlineManager.GameSuccesTime)
                     {
                         //发送成就埋点
                         AnalyticsTutorialTimeLine(GameDataManager.PlayedCountLevel3, GameDataManager.WacthedTutorialLevel3);
@@ -246,7 +246,7 @@ public class TutorialTimeLineManager : MonoBehaviour
                     break;
 
                 case 4:
-                    if (GameDataManager.isShowTutorialLevel4 && GameDataManager.PlayedCountLevel4 <= Normerix1OnlineManager.GameSuccesTime)
+                    if (GameDataManager.isShowTutorialLevel4 && GameDataManager.PlayedCountLevel4 <= Yodo1OnlineManager.GameSuccesTime)
                     {
                         //发送成就埋点
                         AnalyticsTutorialTimeLine(GameDataManager.PlayedCountLevel4, GameDataManager.WacthedTutorialLevel4);
@@ -271,9 +271,9 @@ public class TutorialTimeLineManager : MonoBehaviour
     {
         // Sends two events per call, each with value "1", whose keys are built from the current
         // level id together with the played count or the watch count.
-        Normerix1SDKManager.Instance.AnalyticsData(
+        Yodo1SDKManager.Instance.AnalyticsData(
         EventAnalyticsManager.FormatKey2Param("Tutorial_SuccessCount_Level_{0}_Count_{1}", GameInit.Instance.LevelID, playedCount), "1");
-        Normerix1SDKManager.Instance.AnalyticsData(
+        Yodo1SDKManager.Instance.AnalyticsData(
         EventAnalyticsManager.FormatKey2Param("Watch_Tutorial_Level_{0}_Count_{1}", GameInit.Instance.LevelID, watchCount), "1");
     
     }

@@ -119,7 +119,9 @@ public class UIReviveCoinCtrl : MonoBehaviour {
     {
         if (m_revivePanel == null)
         {
+            m_revivePanel = Instantiate(m_revivePanelPrefab, transform.parent.parent).GetComponent<UIReviveCoinPanel>();
         }
+        m_revivePanel.Show(_noBuyBtn, _isFromLock, _delegate);
     }
 
     /// <summary>

@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.IO;
 using System;
 using UnityEngine.SceneManagement;
-using ArabicSupport;
 
 /// <summary>
 /// UIHome control.

@@ -1,0 +1,8 @@
+/*
+ * The distribution channel GameInit.QuDaoId reports.
+ */
+
+public enum QuDaoType
+{
+    AppStore
+}

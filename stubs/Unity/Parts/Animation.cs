@@ -1,0 +1,164 @@
+// Stand-in for Unity's UnityEngine.Animator, Animation (legacy) and AnimationClip. Nothing is drawn:
+// a clip is a name, a length and its events, written in the view. Playing a clip runs its clock on
+// game time (Time.deltaTime, times the animator's speed); each event, when its time comes, calls its
+// method on the component's GameObject by SendMessage, as Unity's animation events do.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AnimationClip : Object
+    {
+        public float length;
+        public bool loop;
+        // Animator only: the state that follows when a clip that does not loop has ended
+        // (an exit-time transition in Unity's controller).
+        public string next;
+        public Event[] events;
+
+        [Serializable]
+        public class Event
+        {
+            public float time;
+            public string functionName;
+            public string stringParameter;
+            public float floatParameter;
+            public int intParameter;
+        }
+
+        // Sends the events timed in (from, to] (from included when `fresh`), wrapping a looping clip.
+        internal void Fire(GameObject go, float from, float to, bool fresh)
+        {
+            if (events == null) return;
+            while (true)
+            {
+                float end = loop && length > 0 ? Math.Min(to, length) : to;
+                foreach (Event e in events)
+                {
+                    if ((fresh ? e.time >= from : e.time > from) && e.time <= end)
+                    {
+                        object arg = e.stringParameter != null ? e.stringParameter
+                            : e.floatParameter != 0 ? e.floatParameter
+                            : e.intParameter != 0 ? (object)e.intParameter : null;
+                        go.SendMessage(e.functionName, arg, SendMessageOptions.DontRequireReceiver);
+                    }
+                }
+                if (!(loop && length > 0 && to > length)) return;
+                to -= length;
+                from = 0;
+                fresh = true;
+            }
+        }
+
+        // Moves a clip's clock by dt; the caller's fields are updated before any event runs, so
+        // an event may start another clip. Returns false once a clip that does not loop has ended.
+        internal static bool Advance(GameObject go, AnimationClip clip, ref float time, ref bool fresh, float dt)
+        {
+            float from = time, to = time + dt;
+            bool wasFresh = fresh, playing = true;
+            if (!clip.loop || clip.length <= 0)
+            {
+                if (to >= clip.length) { to = clip.length; playing = false; }
+                time = to;
+            }
+            else
+                time = to % clip.length;
+            fresh = false;
+            clip.Fire(go, from, to, wasFresh);
+            return playing;
+        }
+
+        internal static AnimationClip Find(AnimationClip[] clips, string name)
+        {
+            return clips == null ? null : Array.Find(clips, c => c != null && c.name == name);
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        // The controller's states, one clip each; the first is the default state, played whenever
+        // the animator is enabled.
+        public AnimationClip[] clips;
+        public float speed = 1;
+        AnimationClip m_Clip;
+        float m_Time;
+        bool m_Fresh, m_Playing;
+        Dictionary<string, bool> m_Bools;
+
+        void OnEnable()
+        {
+            if (clips != null && clips.Length > 0) Begin(clips[0], 0);
+        }
+
+        // As Unity: without a normalized time, asking for the state already playing changes nothing.
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            AnimationClip clip = AnimationClip.Find(clips, stateName);
+            if (clip == null)
+            {
+                Debug.Log("Animator.GotoState: State could not be found: " + stateName + " (" + name + ")");
+                return;
+            }
+            if (float.IsNegativeInfinity(normalizedTime))
+            {
+                if (clip == m_Clip) return;
+                normalizedTime = 0;
+            }
+            Begin(clip, normalizedTime * clip.length);
+        }
+
+        void Begin(AnimationClip clip, float time)
+        {
+            m_Clip = clip;
+            m_Time = time;
+            m_Fresh = true;
+            m_Playing = true;
+        }
+
+        public void SetBool(string name, bool value)
+        {
+            if (m_Bools == null) m_Bools = new Dictionary<string, bool>();
+            m_Bools[name] = value;
+        }
+
+        void Update()
+        {
+            if (!m_Playing) return;
+            AnimationClip clip = m_Clip;
+            bool playing = AnimationClip.Advance(gameObject, clip, ref m_Time, ref m_Fresh, Time.deltaTime * speed);
+            if (!playing && m_Clip == clip && m_Fresh == false)
+            {
+                m_Playing = false;
+                if (!string.IsNullOrEmpty(clip.next)) Play(clip.next);
+            }
+        }
+    }
+
+    public class Animation : Behaviour
+    {
+        public AnimationClip clip;
+        public bool playAutomatically = true;
+        float m_Time;
+        bool m_Fresh, m_Playing;
+
+        void Start()
+        {
+            if (playAutomatically) Play();
+        }
+
+        public bool Play()
+        {
+            if (clip == null) return false;
+            m_Time = 0;
+            m_Fresh = true;
+            m_Playing = true;
+            return true;
+        }
+
+        void Update()
+        {
+            if (m_Playing && !AnimationClip.Advance(gameObject, clip, ref m_Time, ref m_Fresh, Time.deltaTime) && !m_Fresh)
+                m_Playing = false;
+        }
+    }
+}

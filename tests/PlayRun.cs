@@ -1,0 +1,42 @@
+// Runs the program the README way, in a fresh process: Play on a script and a data folder.
+using System;
+using System.Diagnostics;
+using System.IO;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public static class PlayRun
+{
+    /// <summary>A new empty data folder.</summary>
+    public static string NewData()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    /// <summary>Plays the script's lines on the data folder and returns what Play printed.</summary>
+    public static string Run(string data, params string[] lines)
+    {
+        string play = Path.Combine(AppContext.BaseDirectory, "Play.dll");
+        var info = new ProcessStartInfo("dotnet")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false,
+        };
+        info.ArgumentList.Add(play);
+        info.ArgumentList.Add("--data");
+        info.ArgumentList.Add(data);
+        using (Process p = Process.Start(info))
+        {
+            var err = p.StandardError.ReadToEndAsync();
+            p.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");
+            p.StandardInput.Close();
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return output + err.Result;
+        }
+    }
+}
