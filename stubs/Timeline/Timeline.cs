@@ -122,7 +122,7 @@ namespace UnityEngine.Timeline
         }
     }
 
-    public class ActivationMixerPlayable : PlayableBehaviour
+    internal class ActivationMixerPlayable : PlayableBehaviour
     {
         public override void ProcessFrame(Playable playable, FrameData info, object playerData)
         {

@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
-        static readonly List<(Object obj, double due)> doomed = new List<(Object, double)>();
+        internal static readonly List<Object> doomed = new List<Object>();   // Destroy: at the end of the frame
 
         internal sealed class Invocation { public MonoBehaviour target; public string method; public double due; public float repeat; }
 
@@ -131,7 +131,6 @@ namespace UnityEngine
         }
 
         // ---- destruction ----
-        internal static void QueueDestroy(Object obj, float t) => doomed.Add((obj, Time.timeD + t));
         internal static void DestroyNow(Object obj)
         {
             if (obj.destroyed) return;
@@ -192,6 +191,7 @@ namespace UnityEngine
         {
             try { return m.Invoke(target, args); }
             catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex); return null; }
+            catch (ArgumentException ex) { Debug.LogException(ex); return null; }   // an argument of the wrong type
         }
 
         // ---- coroutines ----
@@ -297,8 +297,9 @@ namespace UnityEngine
             RunCoroutines(false);
             SendAll("LateUpdate", true);
             RunCoroutines(true);
-            foreach (var d in doomed.ToArray())
-                if (d.due <= Time.timeD + 1e-6) { doomed.Remove(d); DestroyNow(d.obj); }
+            var dead = doomed.ToArray();
+            doomed.Clear();
+            foreach (var d in dead) DestroyNow(d);
             SceneManagement.SceneManager.Pump();
             Input.EndFrame();
         }
@@ -308,7 +309,7 @@ namespace UnityEngine
     // objects inside the copied hierarchy point at the copies.
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, bool worldStays, (Vector3 pos, Quaternion rot)? at)
+        internal static Object Clone(Object original, Transform parent)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -329,24 +330,13 @@ namespace UnityEngine
             }
             finally { Engine.offstage--; }
             root.name = src.name + "(Clone)";
-            var t = root.transform;
-            if (at.HasValue) { t.localPosition = at.Value.pos; t.localRotation = at.Value.rot; }
-            if (parent != null)
-            {
-                if (at.HasValue || worldStays)
-                {
-                    Vector3 p = at.HasValue ? at.Value.pos : src.transform.position; Quaternion r = at.HasValue ? at.Value.rot : src.transform.rotation;
-                    t.Link(parent); t.position = p; t.rotation = r;
-                    t.Link(null);
-                }
-            }
-            Engine.Stage(root, parent);
+            Engine.Stage(root, parent);   // the copy keeps the original's local position, rotation and scale
             return (Object)map[original];
         }
 
         static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
         {
-            var g = new GameObject(src.name) { tag = src.tag, layer = src.layer, isStatic = src.isStatic };
+            var g = new GameObject(src.name) { tag = src.tag, layer = src.layer };
             g.activeSelfFlag = src.activeSelfFlag;
             map[src] = g;
             foreach (var c in src.components)

@@ -13,8 +13,6 @@ namespace UnityEngine
     {
         // Each Debug.Log line, already prefixed with the clock, e.g. "[12.34] text".
         public static event Action<string> Log;
-        internal static bool quitRequested;
-        public static bool QuitRequested => quitRequested;
 
         internal static void Emit(string line)
         {
@@ -62,7 +60,6 @@ namespace UnityEngine
 
         public static void Focus(bool on)
         {
-            Application.isFocused = on;
             foreach (var go in Engine.ActiveObjects())
                 foreach (var c in go.components.ToArray())
                     if (c is Behaviour b && b.live) Engine.Send(b, "OnApplicationFocus", on, true);

@@ -14,17 +14,9 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly string content;
-        public TextAsset() : this("") { }
         public TextAsset(string text) { content = text ?? ""; }
         public string text => content;
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(content);
         public override string ToString() => content;
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        internal Object result;
-        public Object asset => result;
     }
 
     public static class Resources
@@ -32,28 +24,16 @@ namespace UnityEngine
         static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
 
         public static Object Load(string path) => Load(path, typeof(Object));
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type systemTypeInstance)
         {
             var type = systemTypeInstance ?? typeof(Object);
             path = (path ?? "").Replace('\\', '/').Trim('/');
-            if (cache.TryGetValue((path, type), out var hit) && hit) return hit;
+            var key = (path.ToLowerInvariant(), type);
+            if (cache.TryGetValue(key, out var hit) && hit) return hit;
             var obj = Find(path, type);
-            if (obj != null) cache[(path, type)] = obj;
+            if (obj != null) cache[key] = obj;
             return obj;
         }
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var r = new ResourceRequest { result = Load(path, type) };
-            r.Finish();
-            return r;
-        }
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
-        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Finish(); return op; }
-        public static void UnloadAsset(Object assetToUnload) { }
-
         static Object Find(string path, Type type)
         {
             string file = Views.ResourceFile(path);
@@ -95,19 +75,6 @@ namespace UnityEngine
             Fill(obj, doc.RootElement);
             return obj;
         }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            using var doc = JsonDocument.Parse(json);
-            Fill(objectToOverwrite, doc.RootElement);
-        }
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            var sb = new System.Text.StringBuilder();
-            Write(sb, obj);
-            return sb.ToString();
-        }
-
         static IEnumerable<FieldInfo> Fields(Type t)
         {
             for (; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)
@@ -149,28 +116,6 @@ namespace UnityEngine
             var obj = current ?? Activator.CreateInstance(t, true);
             Fill(obj, e);
             return obj;
-        }
-        static void Write(System.Text.StringBuilder sb, object v)
-        {
-            switch (v)
-            {
-                case null: sb.Append("null"); return;
-                case string s: sb.Append(JsonSerializer.Serialize(s)); return;
-                case bool b: sb.Append(b ? "true" : "false"); return;
-                case Enum en: sb.Append(Convert.ToInt64(en)); return;
-                case IFormattable num when v.GetType().IsPrimitive: sb.Append(num.ToString(null, System.Globalization.CultureInfo.InvariantCulture)); return;
-                case IList list:
-                    sb.Append('['); bool first = true;
-                    foreach (var x in list) { if (!first) sb.Append(','); first = false; Write(sb, x); }
-                    sb.Append(']'); return;
-            }
-            sb.Append('{'); bool f1 = true;
-            foreach (var f in Fields(v.GetType()))
-            {
-                if (!f1) sb.Append(','); f1 = false;
-                sb.Append('"').Append(f.Name).Append("\":"); Write(sb, f.GetValue(v));
-            }
-            sb.Append('}');
         }
     }
 }
