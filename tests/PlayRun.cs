@@ -15,6 +15,20 @@ public static class PlayRun
         return dir;
     }
 
+    /// <summary>Runs one statement on the data folder's test.db and returns the first column of its first row.</summary>
+    public static string Sql(string data, string sql)
+    {
+        using (var c = new Mono.Data.Sqlite.SqliteConnection("data source=" + data + "/test.db"))
+        {
+            c.Open();
+            using (var cmd = c.CreateCommand())
+            {
+                cmd.CommandText = sql;
+                return Convert.ToString(cmd.ExecuteScalar(), System.Globalization.CultureInfo.InvariantCulture);
+            }
+        }
+    }
+
     /// <summary>Plays the script's lines on the data folder and returns what Play printed.</summary>
     public static string Run(string data, params string[] lines)
     {
