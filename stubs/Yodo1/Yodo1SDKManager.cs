@@ -2,6 +2,7 @@
 // game calls it. Nothing goes to a network: every call is logged. A video ad is always ready and
 // plays through (callback true); billing answers unpaid (Purchase calls back false, no products).
 // Callbacks arrive on the next frame, from the manager's hidden object kept across scenes.
+// Tests alone may set the internal Paid to see a purchase go through; the game never sets it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,6 +14,7 @@ public class Yodo1SDKManager : MonoBehaviour
     private readonly Dictionary<string, Yodo1U3dProductData> products = new Dictionary<string, Yodo1U3dProductData>();
 
     public bool ShowVideoAdvert;
+    internal static bool Paid;
 
     public static Yodo1SDKManager Instance
     {
@@ -75,8 +77,9 @@ public class Yodo1SDKManager : MonoBehaviour
 
     public void Purchase(string productId, Action<bool, string> callback)
     {
-        Debug.Log("[Yodo1] purchase " + productId + ": not paid");
-        Later(() => callback(false, productId));
+        bool paid = Paid;
+        Debug.Log("[Yodo1] purchase " + productId + (paid ? ": paid" : ": not paid"));
+        Later(() => callback(paid, productId));
     }
 
     public void PushNotification(string key, int id, int seconds, string text)

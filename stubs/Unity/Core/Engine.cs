@@ -46,19 +46,20 @@ namespace UnityEngine
             return list;
         }
 
-        internal static GameObject Find(string name)
+        internal static GameObject Find(string name) => FindAll(name).FirstOrDefault();
+
+        // Every active object called name, or whose path ends in A/B ("/A/B": A is a root), in hierarchy order.
+        internal static IEnumerable<GameObject> FindAll(string name)
         {
-            if (name == null) return null;
-            if (!name.Contains('/')) return ActiveObjects().FirstOrDefault(g => g.name == name);
+            if (name == null) yield break;
             bool rooted = name.StartsWith("/");
             var parts = name.Trim('/').Split('/');
             foreach (var g in ActiveObjects())
             {
                 Transform t = g.transform; int i = parts.Length - 1;
                 while (i >= 0 && t != null && t.gameObject.name == parts[i]) { t = t.parent; i--; }
-                if (i < 0 && (!rooted || t == null)) return g;
+                if (i < 0 && (!rooted || t == null)) yield return g;
             }
-            return null;
         }
 
         // ---- activation ----
@@ -384,10 +385,18 @@ namespace UnityEngine
         static bool Copy(object v, Dictionary<object, object> map, out object copy)
         {
             copy = v;
-            if (v == null || v is string || v.GetType().IsValueType) return true;
+            if (v == null || v is string) return true;
+            var type = v.GetType();
+            if (type.IsValueType)
+            {
+                // A serializable struct is copied field by field, so its references are remapped too.
+                if (type.IsPrimitive || type.IsEnum || (type.Namespace ?? "").StartsWith("System")) return true;
+                copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+                CopyFields(v, copy, map, typeof(object));
+                return true;
+            }
             if (v is Object o) { if (map.TryGetValue(o, out var m)) copy = m; return true; }
             if (map.TryGetValue(v, out var seen)) { copy = seen; return true; }
-            var type = v.GetType();
             if (v is Array a)
             {
                 var na = Array.CreateInstance(type.GetElementType(), a.Length);

@@ -43,11 +43,14 @@ namespace UnityEngine
         }
 
         // A finger on the active object called name (or path A/B): NGUI gets it in this frame's Update.
+        // "NAME#N" picks the N-th (from 1) of several active objects of that name, e.g. clones of one prefab.
         public static bool Click(string name)
         {
-            var go = GameObject.Find(name);
+            int hash = name.LastIndexOf('#'), n = 1;
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash); else n = 1;
+            var go = Engine.FindAll(name).Skip(n - 1).FirstOrDefault();
             if (go == null) return false;
-            Input.Tap(Centre);
+            // NGUI clicks on release: the click's frame sees no mouse-down.
             Engine.Frame(() => { if (go) UICamera.Deliver(go); });
             return true;
         }

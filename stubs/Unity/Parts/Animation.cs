@@ -15,6 +15,40 @@ namespace UnityEngine
         // (an exit-time transition in Unity's controller).
         public string next;
         public Event[] events;
+        // Transform curves: "localScale" or "localPosition" of the object at path ("" = the
+        // animated object), sampled linearly between keys and held after the last one.
+        public Curve[] curves;
+
+        [Serializable]
+        public class Curve
+        {
+            public string path = "";
+            public string property;
+            public Key[] keys;
+        }
+
+        [Serializable]
+        public class Key
+        {
+            public float time;
+            public Vector3 value;
+        }
+
+        void Sample(GameObject go, float t)
+        {
+            if (curves == null) return;
+            foreach (Curve c in curves)
+            {
+                Transform tr = c.path == "" ? go.transform : go.transform.Find(c.path);
+                if (tr == null || c.keys.Length == 0) continue;
+                int i = 1;
+                while (i < c.keys.Length && c.keys[i].time < t) i++;
+                Key a = c.keys[Math.Min(i - 1, c.keys.Length - 1)], b = c.keys[Math.Min(i, c.keys.Length - 1)];
+                float k = b.time > a.time ? Mathf.Clamp01((t - a.time) / (b.time - a.time)) : 1;
+                Vector3 v = Vector3.Lerp(a.value, b.value, k);
+                if (c.property == "localScale") tr.localScale = v; else tr.localPosition = v;
+            }
+        }
 
         [Serializable]
         public class Event
@@ -64,6 +98,7 @@ namespace UnityEngine
             else
                 time = to % clip.length;
             fresh = false;
+            clip.Sample(go, time);
             clip.Fire(go, from, to, wasFresh);
             return playing;
         }
