@@ -1,6 +1,6 @@
 // The start: plays the game as Unity would (Scene_Login, then frames) from typed commands.
 // Usage: dotnet run --project Play -- [--data DIR] [--seed N] [SCRIPT]
-// Commands, one a line: wait S | tap | click NAME | back | focus on|off | show | quit
+// Commands, one a line: wait S | tap | click NAME (or A/B, NAME#N for the N-th) | back | focus on|off | show | quit
 using System;
 using System.IO;
 using System.Reflection;
