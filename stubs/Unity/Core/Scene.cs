@@ -28,13 +28,13 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        // Called by the frame at its end: loading goes 0.3 a frame up to 0.9; it holds there while
-        // allowSceneActivation is false; then the scene is built and the operation is done.
+        // Called by the frame at its end: loading goes 0.05 a frame (0.3 s of frames) up to 0.9; it holds
+        // there while allowSceneActivation is false; then the scene is built and the operation is done.
         internal static void Pump()
         {
             foreach (var p in pending.ToArray())
             {
-                if (p.op.progressValue < 0.9f) { p.op.progressValue = Math.Min(0.9f, p.op.progressValue + 0.3f); continue; }
+                if (p.op.progressValue < 0.9f) { p.op.progressValue = Math.Min(0.9f, p.op.progressValue + 0.05f); continue; }
                 if (!p.op.allowSceneActivation) continue;
                 pending.Remove(p);
                 Load(p.name);
