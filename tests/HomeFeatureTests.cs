@@ -12,25 +12,11 @@ public class HomeJobTests
 {
     const string ToHome = "wait 3;click But_Go;wait 2;";
 
-    static string Play(string data, string script) => PlayRun.Run(data, script.Split(';'));
-
-    // The printed output cut at each `show`: [0] is what came before the first.
-    static string[] Shows(string output) => output.Split("\nscene ");
-
-    // A save made by the game, with the given columns set before the job runs.
-    static string Save(string set)
-    {
-        string data = PlayRun.NewData();
-        Play(data, "wait 0.1");
-        PlayRun.Sql(data, set);
-        return data;
-    }
-
     [Fact]
     public void UnlockPaysGoldAndSavesOnlyAnAffordableNextLevel()
     {
-        string data = Save("UPDATE GameData SET golds = 150");
-        string[] s = Shows(Play(data, ToHome + "click level6_1/LevelContent;wait 1;click level7_1/LevelContent;wait 0.5;show;"
+        string data = PlayRun.Save("UPDATE GameData SET golds = 150");
+        string[] s = PlayRun.Shows(PlayRun.Play(data, ToHome + "click level6_1/LevelContent;wait 1;click level7_1/LevelContent;wait 0.5;show;"
             + "click BtnOk;click level8_1/LevelContent;wait 0.5;show;click BtnOk;click level6_1/LevelContent;wait 4;show"));
         Assert.Contains("analytics Unlock_Level_6 = 1", s[0]);
         Assert.Contains("LabelGold: 50", s[1]);
@@ -48,9 +34,9 @@ public class HomeJobTests
     [Fact]
     public void LevelTutorialsPlayOnceSkipToTheFightAndAreMarkedSeen()
     {
-        string data = Save("UPDATE GK SET score = 40 WHERE gkid = 2");
+        string data = PlayRun.Save("UPDATE GK SET score = 40 WHERE gkid = 2");
         // The tile's tutorial button replays level 4's with its skip button; then level 1's plays and skips itself.
-        string[] s = Shows(Play(data, ToHome + "click level4_1/TutorialButton;wait 1;show;wait 9;show;"
+        string[] s = PlayRun.Shows(PlayRun.Play(data, ToHome + "click level4_1/TutorialButton;wait 1;show;wait 9;show;"
             + "click level1_1/LevelContent;wait 2;show;wait 8;show;wait 6;show"));
         Assert.Contains("TutorialTimeLine/SkipButton", s[1]);
         Assert.DoesNotContain("SkipButton", s[2]);
@@ -61,10 +47,10 @@ public class HomeJobTests
         Assert.StartsWith("Scene_Fight", s[5]);
         // Level 2 (after the daily reward the first game brings): skipped by hand; level 3 has a best
         // score, so its tutorial is passed over.
-        string two = Play(data, ToHome + "click BtnClaim;click level2_1/LevelContent;wait 9;click SkipButton;wait 4;show");
+        string two = PlayRun.Play(data, ToHome + "click BtnClaim;click level2_1/LevelContent;wait 9;click SkipButton;wait 4;show");
         Assert.Contains("TimelineLevel2", two);
         Assert.Contains("scene Scene_Fight", two);
-        string three = Play(data, ToHome + "click level3_1/LevelContent;wait 4;show");
+        string three = PlayRun.Play(data, ToHome + "click level3_1/LevelContent;wait 4;show");
         Assert.DoesNotContain("TimelineLevel3", three);
         Assert.Contains("scene Scene_Fight", three);
         Assert.Equal("90909010", PlayRun.Sql(data, "SELECT menusTutorial FROM GameData"));
@@ -75,7 +61,7 @@ public class HomeJobTests
     public void GachaPaysItsPrizeThenCountsDown()
     {
         string data = PlayRun.NewData();
-        string[] s = Shows(Play(data, ToHome + "click BtnGacha;wait 2;click ADObj;wait 2.5;show;"
+        string[] s = PlayRun.Shows(PlayRun.Play(data, ToHome + "click BtnGacha;wait 2;click ADObj;wait 2.5;show;"
             + "click GachaBackground;wait 1;click GachaBackground;wait 2;click BtnGacha;wait 1;show"));
         Assert.Contains("Gacha_Ad_Finish = 1", s[0]);
         Assert.Contains("Gacha/LabelTip: You won 100 blocks!", s[1]);
@@ -91,12 +77,12 @@ public class HomeJobTests
     public void ReviveCoinsNeedAFreeSlotAndBillingAnswersUnpaid()
     {
         string data = PlayRun.NewData();
-        string full = Shows(Play(data, ToHome + "click BtnReviveCoin;wait 0.5;show"))[1];
+        string full = PlayRun.Shows(PlayRun.Play(data, ToHome + "click BtnReviveCoin;wait 0.5;show"))[1];
         Assert.Contains("BtnReviveCoin/LabelCoin: Free", full);
         Assert.Contains("WinPopup(Clone)/LabelTip: Your revive coin slots are full.", full);
         PlayRun.Sql(data, "UPDATE GameData SET MaxUnlockCoin = 1");
         // The second slot is locked: it opens the panel to close only. Then a video fills the free slot.
-        string[] s = Shows(Play(data, ToHome + "click ReviveCoin(Clone)#2;wait 0.5;show;click BtnSure;"
+        string[] s = PlayRun.Shows(PlayRun.Play(data, ToHome + "click ReviveCoin(Clone)#2;wait 0.5;show;click BtnSure;"
             + "click BtnReviveCoin;wait 0.5;show;click BtnBuy;wait 0.5;click BtnSure;wait 1;show"));
         Assert.Contains("BtnSure/Label: Close", s[1]);
         Assert.Contains("BtnSure/Label: Claim", s[2]);
@@ -109,7 +95,7 @@ public class HomeJobTests
     [Fact]
     public void ShopShowsItsItemsFailsAnUnpaidPurchaseAndCloses()
     {
-        string[] s = Shows(Play(PlayRun.NewData(), ToHome + "click BtnShop;click ShopItemBigBlock;wait 0.5;show;"
+        string[] s = PlayRun.Shows(PlayRun.Play(PlayRun.NewData(), ToHome + "click BtnShop;click ShopItemBigBlock;wait 0.5;show;"
             + "click BtnOk;click BtnExit;wait 0.5;show;click BtnShop;back;wait 0.5;show"));
         Assert.Contains("ShopItemSmallBlock/LabelName: Pile of Blocks", s[1]);
         Assert.Contains("ShopItemBigBlock/LabelText: Get 1200 blocks", s[1]);
@@ -128,8 +114,8 @@ public class HomeJobTests
     [Fact]
     public void DailyRewardShowsOnANewDayAndPaysOnce()
     {
-        string data = Save("UPDATE GameData SET FirstGame = 1, DayNum = '2', DailyRewardTime = '2020-01-01 10:00:00'");
-        string[] s = Shows(Play(data, ToHome + "show;click BtnClaim;wait 0.5;show;click BtnHome;wait 3;click But_Go;wait 2;show"));
+        string data = PlayRun.Save("UPDATE GameData SET FirstGame = 1, DayNum = '2', DailyRewardTime = '2020-01-01 10:00:00'");
+        string[] s = PlayRun.Shows(PlayRun.Play(data, ToHome + "show;click BtnClaim;wait 0.5;show;click BtnHome;wait 3;click But_Go;wait 2;show"));
         Assert.Contains("DailyRewardPanel/LabelDay: Day 3", s[1]);
         Assert.Contains("DailyRewardPanel/LabelReward: 30", s[1]);
         Assert.DoesNotContain("level1_1", s[1]);
@@ -142,7 +128,7 @@ public class HomeJobTests
     [Fact]
     public void BackLeavesHomeForLoginAndAsksToQuitThere()
     {
-        string[] s = Shows(Play(PlayRun.NewData(), ToHome + "back;wait 1;show;back;wait 0.5"));
+        string[] s = PlayRun.Shows(PlayRun.Play(PlayRun.NewData(), ToHome + "back;wait 1;show;back;wait 0.5"));
         Assert.Contains("alert \"Do you want to leave?\"", s[0]);
         Assert.StartsWith("Scene_Login", s[1]);
         Assert.Contains("[Yodo1] exit game dialog", s[1]);

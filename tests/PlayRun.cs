@@ -53,4 +53,19 @@ public static class PlayRun
             return output + err.Result;
         }
     }
+
+    /// <summary>Plays a script whose lines are separated by ';'.</summary>
+    public static string Play(string data, string script) => Run(data, script.Split(';'));
+
+    /// <summary>The printed output cut at each `show`: [0] is what came before the first.</summary>
+    public static string[] Shows(string output) => output.Split("\nscene ");
+
+    /// <summary>A save made by the game, with the given columns set (unless null) before the job runs.</summary>
+    public static string Save(string set)
+    {
+        string data = NewData();
+        Play(data, "wait 0.1");
+        if (set != null) Sql(data, set);
+        return data;
+    }
 }

@@ -15,20 +15,6 @@ public class ResultsTests
     static readonly string Level5To21 = "wait 3;click But_Go;wait 3;click level5_1/LevelContent;"
         + string.Concat(Taps.Skip(1).Select((t, i) => FormattableString.Invariant($"wait {t - Taps[i]:0.00};tap;")));
 
-    static string Play(string data, string script) => PlayRun.Run(data, script.Split(';'));
-
-    // The printed output cut at each `show`: [0] is what came before the first.
-    static string[] Shows(string output) => output.Split("\nscene ");
-
-    // A save made by the game, with the given columns set before the job runs.
-    static string Save(string set)
-    {
-        string data = PlayRun.NewData();
-        Play(data, "wait 0.1");
-        if (set != null) PlayRun.Sql(data, set);
-        return data;
-    }
-
     static string Buff(int type, int value) =>
         $"UPDATE GameData SET ActiveBuffType = {type}, ActiveBuffValue = {value}, BuffExpirationTime = '{DateTime.Now.AddDays(1)}'";
 
@@ -36,7 +22,7 @@ public class ResultsTests
     public void AgainPlaysAPendingTutorialThenCountsDownAndStartsFromZero()
     {
         string data = PlayRun.NewData();
-        string[] s = Shows(Play(data, "wait 3;click But_Go;wait 3;click level1_1/LevelContent;wait 8;click SkipButton;"
+        string[] s = PlayRun.Shows(PlayRun.Play(data, "wait 3;click But_Go;wait 3;click level1_1/LevelContent;wait 8;click SkipButton;"
             + "wait 7.5;tap;wait 14;show;click BtnAgain;wait 1;show;wait 7.5;show;wait 3.5;show"));
         Assert.Contains("PanelOver/ScoreLabel: Score: 2", s[1]);
         Assert.Contains("TimelineLevel1", s[1]);
@@ -49,7 +35,7 @@ public class ResultsTests
         Assert.Equal("2", PlayRun.Sql(data, "SELECT PlayedCountLevel1 FROM GameData"));
         Assert.Equal("1", PlayRun.Sql(data, "SELECT WacthedTutorialLevel1 FROM GameData"));
 
-        s = Shows(Play(PlayRun.NewData(), Level5 + "wait 10;click BtnAgain;wait 1;show;wait 3;show"));
+        s = PlayRun.Shows(PlayRun.Play(PlayRun.NewData(), Level5 + "wait 10;click BtnAgain;wait 1;show;wait 3;show"));
         Assert.DoesNotContain("TimelineLevel", s[1]);
         Assert.Matches(@"LabDaoJiShi: [23]", s[1]);
         Assert.Contains("analytics GameOver_Replay_level_5 = 1", s[1]);
@@ -60,28 +46,28 @@ public class ResultsTests
     public void HomeShowsTheBestScoreAndCountsTowardsAnInterstitial()
     {
         string data = PlayRun.NewData();
-        string[] s = Shows(Play(data, Level5 + "wait 10;click BtnHome;wait 2;click BtnClaim;wait 1;show"));
+        string[] s = PlayRun.Shows(PlayRun.Play(data, Level5 + "wait 10;click BtnHome;wait 2;click BtnClaim;wait 1;show"));
         Assert.Contains("analytics GameOver_Home_level_5 = 1", s[0]);
         Assert.DoesNotContain("interstitial", s[0]);
         Assert.StartsWith("Scene_Home", s[1]);
         Assert.Matches(@"button level5_1/LevelContent\nlabel LevelContent/LabelLevel: 5\nlabel LevelContent/LabelScore: 1\n", s[1]);
         Assert.Equal("1", PlayRun.Sql(data, "SELECT ControlInterstitial FROM GameData"));
 
-        data = Save("UPDATE GameData SET ControlInterstitial = 4");
-        Assert.Contains("[Yodo1] interstitial ad", Play(data, Level5 + "wait 10;click BtnHome;wait 1"));
+        data = PlayRun.Save("UPDATE GameData SET ControlInterstitial = 4");
+        Assert.Contains("[Yodo1] interstitial ad", PlayRun.Play(data, Level5 + "wait 10;click BtnHome;wait 1"));
         Assert.Equal("4", PlayRun.Sql(data, "SELECT ControlInterstitial FROM GameData"));
 
-        data = Save("UPDATE GameData SET ControlInterstitial = 4, BoughtRemoveAds = 1");
-        Assert.DoesNotContain("interstitial", Play(data, Level5 + "wait 10;click BtnHome;wait 1"));
+        data = PlayRun.Save("UPDATE GameData SET ControlInterstitial = 4, BoughtRemoveAds = 1");
+        Assert.DoesNotContain("interstitial", PlayRun.Play(data, Level5 + "wait 10;click BtnHome;wait 1"));
     }
 
     [Fact]
     public void VideoContinuesTheRunAndPlaysTheAdAtTheNextGameOver()
     {
         string data = PlayRun.NewData();
-        string output = Play(data, Level5 + "wait 5;show;click VideoBtn;wait 1;show;tap;wait 1.5;show;wait 3;show;"
+        string output = PlayRun.Play(data, Level5 + "wait 5;show;click VideoBtn;wait 1;show;tap;wait 1.5;show;wait 3;show;"
             + "wait 3;tap;wait 1;tap;wait 6;show");
-        string[] s = Shows(output);
+        string[] s = PlayRun.Shows(output);
         Assert.Contains("PanelOver/VideoBtn", s[1]);
         Assert.Contains("ShowAdPanel/LabAdTip", s[2]);
         Assert.DoesNotContain("PanelOver/BtnHome", s[2]);
@@ -98,8 +84,8 @@ public class ResultsTests
     [Fact]
     public void BuffsReviveOnceOrRaiseTheScoreStarsAndGold()
     {
-        string output = Play(Save(Buff(3, 1)), Level5 + "wait 2;show;wait 3;show;wait 3;tap;wait 1;tap;wait 5;show");
-        string[] s = Shows(output);
+        string output = PlayRun.Play(PlayRun.Save(Buff(3, 1)), Level5 + "wait 2;show;wait 3;show;wait 3;tap;wait 1;tap;wait 5;show");
+        string[] s = PlayRun.Shows(output);
         Assert.Contains("revive", s[0]);
         Assert.Contains("sound: coin on CoinAnimation", s[0]);
         Assert.DoesNotContain("PanelOver/BtnHome", s[1]);
@@ -109,8 +95,8 @@ public class ResultsTests
         Assert.Contains("PanelOver/BtnAgain", s[3]);
         Assert.Contains("PanelOver/ScoreLabel: Score: 1", s[3]);
 
-        string data = Save(Buff(1, 70));
-        s = Shows(Play(data, Level5 + "wait 12;show"));
+        string data = PlayRun.Save(Buff(1, 70));
+        s = PlayRun.Shows(PlayRun.Play(data, Level5 + "wait 12;show"));
         Assert.Contains("PanelOver/ScoreLabel: Score: 71", s[1]);
         Assert.Contains("NextStarLabel: 29 more points for the next star", s[1]);
         Assert.Contains("RewardBlock1/Label: 5", s[1]);
@@ -123,7 +109,7 @@ public class ResultsTests
     public void NewStarsPayTheirGoldOnceWhenTheButtonsStageEnds()
     {
         string data = PlayRun.NewData();
-        string[] s = Shows(Play(data, Level5To21 + "wait 5.5;show;wait 8;show"));
+        string[] s = PlayRun.Shows(PlayRun.Play(data, Level5To21 + "wait 5.5;show;wait 8;show"));
         Assert.Contains("PanelOver/ScoreLabel: Score: 21", s[1]);
         Assert.Contains("Currency/Label: 0", s[1]);
         Assert.Contains("Rewardobj/RewardLabel:", s[1]);
@@ -132,8 +118,8 @@ public class ResultsTests
         Assert.Contains("Currency/Label: 5", s[2]);
         Assert.Equal("21|1|5", PlayRun.Sql(data, "SELECT GK.score || '|' || startNum || '|' || golds FROM GK, GameData WHERE gkid = 4"));
 
-        data = Save("UPDATE GK SET score = 30, startNum = 1 WHERE gkid = 4");
-        s = Shows(Play(data, Level5To21 + "wait 13.5;show"));
+        data = PlayRun.Save("UPDATE GK SET score = 30, startNum = 1 WHERE gkid = 4");
+        s = PlayRun.Shows(PlayRun.Play(data, Level5To21 + "wait 13.5;show"));
         Assert.Contains("PanelOver/ScoreLabel: Score: 21", s[1]);
         Assert.DoesNotContain("RewardBlock", s[1]);
         Assert.DoesNotContain("Rewardobj", s[1]);
@@ -143,14 +129,14 @@ public class ResultsTests
     [Fact]
     public void ReviewIsAskedOncePerVersionOnALevelChange()
     {
-        string data = Save("UPDATE GameData SET ControlReview = 3");
-        string[] s = Shows(Play(data, Level5 + "wait 10;show;click BtnOk;wait 1"));
+        string data = PlayRun.Save("UPDATE GameData SET ControlReview = 3");
+        string[] s = PlayRun.Shows(PlayRun.Play(data, Level5 + "wait 10;show;click BtnOk;wait 1"));
         Assert.Contains("WinPopup(Clone)/LabelTip: Enjoying the game? Please give it a rating!", s[1]);
         Assert.Contains("[Yodo1] review page https://play.google.com/store/apps/details?id=", s[1]);
         Assert.Equal("1|1.0.0", PlayRun.Sql(data, "SELECT ControlReview || '|' || CurrentVision FROM GameData"));
 
         PlayRun.Sql(data, "UPDATE GameData SET ControlReview = 5, preLevel = 0");
-        s = Shows(Play(data, "wait 3;click But_Go;wait 3;click BtnClaim;wait 1;click level5_1/LevelContent;wait 6;tap;wait 1;tap;wait 10;show"));
+        s = PlayRun.Shows(PlayRun.Play(data, "wait 3;click But_Go;wait 3;click BtnClaim;wait 1;click level5_1/LevelContent;wait 6;tap;wait 1;tap;wait 10;show"));
         Assert.Contains("PanelOver/BtnHome", s[1]);
         Assert.DoesNotContain("WinPopup", s[1]);
         Assert.Equal("5", PlayRun.Sql(data, "SELECT ControlReview FROM GameData"));
@@ -159,7 +145,7 @@ public class ResultsTests
     [Fact]
     public void TopBarShopMovesTheResultsAsideAndBack()
     {
-        string[] s = Shows(Play(PlayRun.NewData(), Level5 + "wait 3;click BtnShop;wait 0.5;show;click BtnExit;wait 0.5;show"));
+        string[] s = PlayRun.Shows(PlayRun.Play(PlayRun.NewData(), Level5 + "wait 3;click BtnShop;wait 0.5;show;click BtnExit;wait 0.5;show"));
         Assert.Contains("analytics GameOver_Click_Shop = 1", s[0]);
         Assert.Contains("ShopPanel/BtnExit", s[1]);
         Assert.Contains("ContainerTop/LabScoreTop: \n", s[1]);
@@ -173,7 +159,7 @@ public class ResultsTests
     [Fact]
     public void BackAtGameOverAsksAndTheConfirmGoesHome()
     {
-        string[] s = Shows(Play(PlayRun.NewData(), Level5 + "wait 3;back;wait 2;show"));
+        string[] s = PlayRun.Shows(PlayRun.Play(PlayRun.NewData(), Level5 + "wait 3;back;wait 2;show"));
         Assert.Contains("[Yodo1] alert \"Do you want to leave?\"", s[0]);
         Assert.StartsWith("Scene_Home", s[1]);
     }
