@@ -50,11 +50,11 @@ public class FightTests
         new object[] { 1, new[] { 21.0, 29.0 }, "31.00", 6 },
         new object[] { 2, new[] { 21.0, 22.0 }, "26.03", 1 },
         new object[] { 3, new double[0], "42.48", 16 },
-        new object[] { 4, new[] { 25.5 }, "25.67", 0 },
-        new object[] { 5, new double[0], "12.83", 0 },
+        new object[] { 4, new[] { 24.8, 26.0 }, "26.18", 1 },
+        new object[] { 5, new[] { 12.0 }, "16.77", 2 },
         new object[] { 6, new[] { 11.25 }, "15.93", 1 },
         new object[] { 7, new double[0], "15.60", 2 },
-        new object[] { 8, new double[0], "13.68", 0 },
+        new object[] { 8, new[] { 11.75 }, "15.98", 1 },
         new object[] { 9, new double[0], "15.60", 2 },
         new object[] { 10, new[] { 11.25 }, "15.93", 1 },
         new object[] { 11, new[] { 11.25 }, "16.77", 2 },
@@ -100,7 +100,7 @@ public class FightTests
         Assert.Contains("label ContainerTop/LabScoreTop: " + score, show);
         Assert.Contains("label PanelOver/ScoreLabel: Score: " + score, show);
         Assert.Equal(score.ToString(), PlayRun.Sql(data, "SELECT score FROM GK WHERE gkid = " + (level - 1)));
-        if (taps.Length > 0 && level != 4) Assert.True(score > 0);
+        if (taps.Length > 0) Assert.True(score > 0);
     }
 
     [Fact]
