@@ -102,24 +102,25 @@ public static class NGUITools
     {
         GameObject go = Object.Instantiate(prefab);
         go.name = prefab.name;
-        Transform t = go.transform;
+        Attach(go, parent);
+        return go;
+    }
+
+    // Puts child under parent at the parent's origin, unscaled, on the parent's layer.
+    static void Attach(GameObject child, GameObject parent)
+    {
+        Transform t = child.transform;
         t.parent = parent.transform;
         t.localPosition = Vector3.zero;
         t.localRotation = Quaternion.identity;
         t.localScale = Vector3.one;
-        go.layer = parent.layer;
-        return go;
+        child.layer = parent.layer;
     }
 
     public static UISprite AddSprite(GameObject go, UIAtlas atlas, string spriteName, int depth)
     {
         GameObject child = new GameObject("Sprite");
-        child.layer = go.layer;
-        Transform t = child.transform;
-        t.parent = go.transform;
-        t.localPosition = Vector3.zero;
-        t.localRotation = Quaternion.identity;
-        t.localScale = Vector3.one;
+        Attach(child, go);
         UISprite sprite = child.AddComponent<UISprite>();
         sprite.depth = depth;
         sprite.atlas = atlas;
