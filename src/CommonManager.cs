@@ -9,23 +9,14 @@ using System.Collections.Generic;
 using Mono.Data.Sqlite;
 using UnityEngine;
 
-public class CommonManager
+public class CommonManager : SingleClass<CommonManager>
 {
-    private static CommonManager m_instance;
-
     /// <summary>
     /// Created on first use, so the connection string is built after persistentDataPath is set.
     /// </summary>
     public static CommonManager instance
     {
-        get
-        {
-            if (m_instance == null)
-            {
-                m_instance = new CommonManager();
-            }
-            return m_instance;
-        }
+        get { return Instance; }
     }
 
     /// <summary>
