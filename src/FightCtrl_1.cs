@@ -182,7 +182,7 @@ public class FightCtrl_1 : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData, true);
+        base.Again(a_initData, a_clearGameScene);
 
         //这样做是为了用于处理，完成了某一关，做其他关卡时，有时会清理掉当前的，然后再用连续玩继续玩，
         //这样会因为时间的关系，使得异常情况出绝。
@@ -473,6 +473,7 @@ public class FightCtrl_1 : FightBase
             CheckRenPosY();              //控制游戏世界向下移动
             if (GunScaleXiShu == SingleClass<GameInit>.Instance.GKOneGunScaleXiShuMax)
                 return;
+            ChangeGunScaleXiShu();
         }
     }
 

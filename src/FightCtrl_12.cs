@@ -84,7 +84,7 @@ public class FightCtrl_12 : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData, true);
+        base.Again(a_initData, a_clearGameScene);
 
 
         if (a_initData)    //重置游戏

@@ -237,8 +237,7 @@ public class FightCtrl_13 : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        // a_clearGameScene is not passed on, so the base call always uses its default.
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         if (a_initData == true)
         {
             if (fightCtrl_2 != null)

@@ -68,7 +68,7 @@ public class FightCtrl_14 : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         if (a_initData == true)
         {
             if (fightCtrl_6 != null)

@@ -78,7 +78,7 @@ public class FightCtrl_15 : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         // The old guns are unregistered before they are destroyed, so the shop hide list holds no
         // destroyed objects.
         UIRootOverCtrl.Instance.m_showShopHideObj.Remove(WhiteGun);

@@ -177,8 +177,7 @@ public class FightCtrl_2 : FightBase
     /// </summary>
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        // a_clearGameScene is ignored; the base always clears.
-        base.Again(a_initData, true);
+        base.Again(a_initData, a_clearGameScene);
         if (a_initData)
         {
             // Only falling blocks (state 0) are destroyed before Init rebuilds the platform and

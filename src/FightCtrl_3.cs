@@ -144,7 +144,7 @@ public class FightCtrl_3 : FightBase
 
 	public override void Again (bool  a_initData, bool a_clearGameScene = true)
 	{
-		base.Again (a_initData);
+		base.Again (a_initData, a_clearGameScene);
 		if (a_initData) {
 			TheAgain (a_initData);
 			Init ();
@@ -446,6 +446,7 @@ public class FightCtrl_3 : FightBase
 			if (GunScaleXiShu == SingleClass<GameInit>.Instance.GKOneGunScaleXiShuMax) {
 				return;
 			}
+			ChangeGunScaleXiShu ();
 		}
 
 

@@ -65,7 +65,7 @@ public class FightCtrl_4 : FightBase
 
 	public override void Again(bool a_initData, bool a_clearGameScene = true)
 	{
-		base.Again (a_initData);
+		base.Again (a_initData, a_clearGameScene);
 		// The finished pair is removed from the shop hide list before destruction so the list
 		// keeps no destroyed objects.
 		UIRootOverCtrl.Instance.m_showShopHideObj.Remove(WhiteGun);

@@ -174,7 +174,7 @@ public class FightCtrl_5 : FightBase {
     }
 
     public override void Again(bool a_initData , bool a_clearGameScene = true) {
-        base.Again (a_initData, true);
+        base.Again (a_initData, a_clearGameScene);
         if (a_initData) {
             Init (0, 0);
             Go ();

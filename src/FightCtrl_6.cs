@@ -165,7 +165,7 @@ public class FightCtrl_6 : FightBase {
     }
 
     public override void Again(bool a_initData , bool a_clearGameScene = true) {
-        base.Again (a_initData, true);
+        base.Again (a_initData, a_clearGameScene);
         if (a_initData) {
             Init (0, 0);
             Go ();
@@ -191,6 +191,7 @@ public class FightCtrl_6 : FightBase {
 
             }
             Destroy (SmallBall);
+            isHaveSmallBall = false;
             GameObject[] SmallBalls = GameObject.FindGameObjectsWithTag ("BigBall");
             for (int i = 0; i < SmallBalls.Length; i++) {
                 SmallBalls [i].GetComponent<GksixBallMgr> ().Iscontinue = true;

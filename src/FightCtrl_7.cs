@@ -232,7 +232,7 @@ public class FightCtrl_7 : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         // A full restart destroys both sub-controllers and rebuilds from NowType -1 after a short
         // delay.
         if (a_initData)

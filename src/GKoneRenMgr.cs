@@ -76,9 +76,11 @@ public class GKoneRenMgr : RenMgrBase
                 case "BlackGun":
                     if (gameObject.tag == "WhiteRen")
                     {
-                        // A black projectile on the white character only plays the death state
-                        // here; it does not call Over.
+                        // A black projectile on the white character ends the round with a hit
+                        // sound.
                         ToDead();
+                        SingleClass<MusicMgr>.Instance.PlayMusci( coll_gun, "hit");
+                        fightCtrl.Over();
                     }
                     else if (gameObject.tag == "BlackRen")
                     {

@@ -45,7 +45,7 @@ public class GKtwoRenMgr : RenMgrBase
     {
         // Lifts the character by exactly one block height in one step, with no animation, so it
         // ends up standing on the block below it.
-        this.gameObject.transform.localPosition = new Vector3(this.gameObject.transform.localPosition.x, this.gameObject.transform.localPosition.y + fightCtrl.KuaiH);
+        this.gameObject.transform.localPosition = new Vector3(this.gameObject.transform.localPosition.x, this.gameObject.transform.localPosition.y + fightCtrl.KuaiH, this.gameObject.transform.localPosition.z);
 
     }
 

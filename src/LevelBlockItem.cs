@@ -226,8 +226,8 @@ public class LevelBlockItem : UIWindowBase {
 
     void RandomChangeTime()
     {
-        // Appends GKNum new random times on every call, so only the first GKNum entries are ever
-        // read.
+        // Each call draws new times for every tile.
+        ButtonChangeTimeList.Clear();
         for (int i = 0; i < GKNum; i++)
         {
             float ranTime = UnityEngine.Random.Range(SingleClass<GameInit>.Instance.HomeScrollViewItemChangeTimeMin, SingleClass<GameInit>.Instance.HomeScrollViewItemChangeTimeMax);

@@ -60,10 +60,11 @@ public static class MessageCenter
 
         if (s_messageTable.ContainsKey(a_msgID))
         {
-            // Count is read on every pass, so a responder that registers another for this ID
-            // during its callback makes that one run in the same send.
-            for (int i = 0; i < s_messageTable[a_msgID].Count; i++)
-                s_messageTable[a_msgID][i].MessageCallback(a_msgID, args);
+            // The responders are copied first, so one that registers or removes a responder for
+            // this ID during its callback changes only later sends.
+            IMessage[] responders = s_messageTable[a_msgID].ToArray();
+            for (int i = 0; i < responders.Length; i++)
+                responders[i].MessageCallback(a_msgID, args);
         }
         else
         {

@@ -111,6 +111,13 @@ public class OverNumAnimator : MonoBehaviour
 		this.CancelInvoke("ScoreAnimator");
 	}
 
+	// The sequence is not auto-killed, so it goes with this object.
+	void OnDestroy()
+	{
+		if (mScoreSequence != null)
+			mScoreSequence.Kill();
+	}
+
 	IEnumerator AdTime(float a_sec)
 	{
 		totalTime = a_sec;

@@ -99,7 +99,7 @@ public partial class ScrollGKCtrlSelf : UIWindowBase
                 // Drop time scales with the distance from the start height to the slot, relative
                 // to button 0. Example: start 800, button 0 at -189 taking 1s, a slot at 300 gives
                 // 1 * 500 / 989 ≈ 0.51s.
-                float DowmTime = ButtonDownTimeList[0] * (posStart - Jange) / (posStart - ButtonJianGeList[0].y);
+                float DowmTime = ButtonDownTimeList[0] * (posStart - pos.y) / (posStart - ButtonJianGeList[0].y);
                 ButtonDownTimeList.Add(DowmTime);
             }
             changeTimesList.Add(1);
@@ -230,10 +230,10 @@ public partial class ScrollGKCtrlSelf : UIWindowBase
     }
     private void RandomChangeTime()
     {
+        // Each pass draws new times for every button.
+        ButtonChangeTimeList.Clear();
         for (int i = 0; i < GKNum; i++)
         {
-            // The list grows by GKNum on every pass and is never cleared, so only its first GKNum
-            // entries are ever read.
             float changeTime = UnityEngine.Random.Range(SingleClass<GameInit>.Instance.HomeScrollViewItemChangeTimeMin, SingleClass<GameInit>.Instance.HomeScrollViewItemChangeTimeMax);
             ButtonChangeTimeList.Add(changeTime);
         }

@@ -65,11 +65,12 @@ public class SpriteBgCtrlSelf : MonoBehaviour
         OmlList.Clear();
         BgRandomNum = SingleClass<GameInit>.Instance.NowGKid;
         ChangeBgColor();
-        // The third child is taken to be the loaded decoration set and is destroyed before a new
-        // one is loaded.
+        // The third child is taken to be the loaded decoration set. It is taken off the background
+        // before it is destroyed, so the load below cannot find and reuse it.
         if (gameObject.transform.childCount == 3)
         {
             GameObject OldOrnamental = gameObject.transform.GetChild(2).gameObject;
+            OldOrnamental.transform.parent = null;
             Destroy(OldOrnamental);
         }
         loadOrnamental();

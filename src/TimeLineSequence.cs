@@ -167,6 +167,8 @@ public class TimeLineSequence : MonoBehaviour
     }
     public void Pause()
     {
+        if (m_currentIndex < 0 || m_currentIndex >= Length)
+            return;
         CancelInvoke("PlayNext");
         // The time is saved before pausing so Resume can reschedule the advance.
         stackDirectorTime = animationSequenceDirectors[m_currentIndex].director.time;
@@ -175,9 +177,10 @@ public class TimeLineSequence : MonoBehaviour
 
     public void Resume()
     {
-        // Schedules the next advance stackDirectorTime seconds from now and resumes the current
-        // director.
-        Invoke("PlayNext", (float)stackDirectorTime);
+        if (m_currentIndex < 0 || m_currentIndex >= Length)
+            return;
+        // Schedules the next advance for the time the current director has left and resumes it.
+        Invoke("PlayNext", (float)(animationSequenceDirectors[m_currentIndex].director.duration - stackDirectorTime));
         animationSequenceDirectors[m_currentIndex].director.Resume();
     }
 

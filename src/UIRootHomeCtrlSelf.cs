@@ -247,7 +247,8 @@ public class UIRootHomeCtrlSelf : UIWindowBase
     IEnumerator Jishiqi()
     {
         yield return new WaitForSeconds(0.1f);
-        ttttt += 1;
+        if (ttttt < 100)
+            ttttt += 1;
         PanelLoding.Find("SprLoding").Find("Label").GetComponent<UILabel>().text = ttttt.ToString();
         GoJishiqi();
     }

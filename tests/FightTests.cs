@@ -48,8 +48,9 @@ public class FightTests
     {
         // level, tap times, game-over time, score
         new object[] { 1, new[] { 21.0, 29.0 }, "31.00", 6 },
+        new object[] { 1, new[] { 21.0, 28.5 }, "28.60", 4 },   // a black piece lands on the white figure
         new object[] { 2, new[] { 21.0, 22.0 }, "26.03", 1 },
-        new object[] { 3, new double[0], "42.48", 16 },
+        new object[] { 3, new double[0], "42.78", 16 },         // the bars narrow as the score grows
         new object[] { 4, new[] { 24.8, 26.0 }, "26.18", 1 },
         new object[] { 5, new[] { 12.0 }, "16.77", 2 },
         new object[] { 6, new[] { 11.25 }, "15.93", 1 },

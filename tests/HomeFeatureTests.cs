@@ -294,6 +294,29 @@ public class HomeRuleTests
         Assert.False(panel.m_buyBtn.isEnabled);
     }
 
+    [Fact]
+    public void BackgroundLoadsAFreshOrnamentSetWhenTheThemeChanges()
+    {
+        GameObject bg = SingleClass<UIWindowMgr>.Instance.LoadWindow(WindowType.LoginBg);
+        Wait(0.02f);
+        int level = SingleClass<GameInit>.Instance.NowGKid;
+        try
+        {
+            // Themes above 6 draw a set at random; the same seed draws the same set for both.
+            foreach (int theme in new[] { 8, 9 })
+            {
+                SingleClass<GameInit>.Instance.NowGKid = theme;
+                UnityEngine.Random.InitState(3);
+                bg.GetComponent<SpriteBgCtrlSelf>().Again();
+                Wait(0.02f);
+            }
+        }
+        finally { SingleClass<GameInit>.Instance.NowGKid = level; }
+        Assert.Equal(3, bg.transform.childCount);
+        Assert.StartsWith("BgOrnamental", bg.transform.GetChild(2).name);
+        UnityEngine.Object.Destroy(bg);
+    }
+
     // A view built from JSON text and put on stage, as Instantiate does with a prefab.
     static GameObject View(string json)
     {
@@ -322,6 +345,7 @@ public class HomeRuleTests
             seq.AddEndCallback(key, () => calls.Add("-" + key));
         }
         seq.SetSwitchValue("C", false);
+        seq.Pause();    // nothing has played yet: nothing to pause
         seq.enabled = true;
         Assert.Equal(new[] { "+A", "-A", "+B" }, calls);
         Wait(0.5f);
@@ -329,12 +353,22 @@ public class HomeRuleTests
         Wait(1.2f);
         Assert.Equal(new[] { "+A", "-A", "+B", "-B", "+D", "-D" }, calls);
         Assert.Equal(0.5, seq.GetTimelineDuration("C"));
-        // Enabled again it starts over; SkipAll stops the directors and calls nothing more.
+        seq.Pause();    // past the last entry: nothing to pause or resume
+        seq.Resume();
+        // Enabled again it starts over. Paused 0.8 s into B it waits; resumed, it moves on once B's
+        // last 0.2 s have played. SkipAll stops the directors and calls nothing more.
         seq.enabled = false;
         seq.enabled = true;
+        Wait(0.8f);
+        seq.Pause();
+        Wait(1f);
+        Assert.Equal(9, calls.Count);
+        seq.Resume();
+        Wait(0.3f);
+        Assert.Equal(new[] { "-B", "+D" }, calls.Skip(9));
         seq.SkipAll();
         Wait(2f);
-        Assert.Equal(9, calls.Count);
+        Assert.Equal(11, calls.Count);
         Assert.Equal(0.0, go.transform.Find("B").GetComponent<PlayableDirector>().time);
     }
 

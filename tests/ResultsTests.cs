@@ -79,6 +79,12 @@ public class ResultsTests
         Assert.Contains("PanelOver/ScoreLabel: Score: 3", s[5]);
         Assert.DoesNotContain("VideoBtn", s[5]);
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "video ad plays"));
+
+        // Level 6 loses its loaded ball at game over: a tap right after the continue fires nothing.
+        output = PlayRun.Play(PlayRun.Save("UPDATE GK SET unLock = 1"), "wait 3;click But_Go;wait 3;click level6_1/LevelContent;"
+            + "wait 5.25;tap;wait 9.75;click VideoBtn;wait 1;tap;wait 3.3;tap;wait 1");
+        Assert.Matches(@"\] showAd\n", output);
+        Assert.DoesNotContain("Exception", output);
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 // Stand-in for DOTween (DG.Tweening): DOTween.To tweens a float through a setter over game time
 // with DOTween's default ease (OutQuad); a Sequence plays its appended tweens one after another.
 // Tweens are advanced by Time.deltaTime from a hidden "[DOTween]" runner object kept across scenes;
-// a finished tween is killed unless SetAutoKill(false).
+// a finished tween is killed unless SetAutoKill(false); Kill drops a tween at once.
 using System.Collections.Generic;
 using DG.Tweening.Core;
 using UnityEngine;
@@ -86,6 +86,14 @@ namespace DG.Tweening
                 dt = left;
             }
             return dt;
+        }
+    }
+
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween t)
+        {
+            t.killed = true;
         }
     }
 
