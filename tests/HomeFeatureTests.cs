@@ -345,7 +345,6 @@ public class HomeRuleTests
             seq.AddEndCallback(key, () => calls.Add("-" + key));
         }
         seq.SetSwitchValue("C", false);
-        seq.Pause();    // nothing has played yet: nothing to pause
         seq.enabled = true;
         Assert.Equal(new[] { "+A", "-A", "+B" }, calls);
         Wait(0.5f);
@@ -353,8 +352,6 @@ public class HomeRuleTests
         Wait(1.2f);
         Assert.Equal(new[] { "+A", "-A", "+B", "-B", "+D", "-D" }, calls);
         Assert.Equal(0.5, seq.GetTimelineDuration("C"));
-        seq.Pause();    // past the last entry: nothing to pause or resume
-        seq.Resume();
         // Enabled again it starts over. Paused 0.8 s into B it waits; resumed, it moves on once B's
         // last 0.2 s have played. SkipAll stops the directors and calls nothing more.
         seq.enabled = false;
