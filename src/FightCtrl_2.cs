@@ -21,7 +21,7 @@ public class FightCtrl_2 : FightBase
     private float t1 = 0;
     private float t2 = 0;
     private float l = 0;
-    private int ha = 1;
+    private int nextVoice = 1;
     protected override void OnStart()
     {
         Init();
@@ -575,15 +575,15 @@ public class FightCtrl_2 : FightBase
     private void GoMoveRen()
     {
         // Alternates the two voice clips on each tap.
-        if (ha == 1)
+        if (nextVoice == 1)
         {
             SingleClass<MusicMgr>.Instance.PlayMusci(WhiteRen, "ha1");
-            ha = 2;
+            nextVoice = 2;
         }
         else
         {
             SingleClass<MusicMgr>.Instance.PlayMusci(BlackRen, "ha2");
-            ha = 1;
+            nextVoice = 1;
         }
 
 
