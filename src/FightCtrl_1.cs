@@ -443,8 +443,7 @@ public class FightCtrl_1 : FightBase
                 if (SingleClass<GameInit>.Instance.NowGKid == 7) //用于如果在左边警报状态条件下无法发来score，故转移到这里
                 {
                     (GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_7).AddScore(2);
-                    var a = (GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_7).isWillChangeNowType;
-                    if (a)
+                    if ((GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_7).isWillChangeNowType)
                     {
                         (GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_7).GoChange();
                     }
@@ -452,8 +451,7 @@ public class FightCtrl_1 : FightBase
                 else if (SingleClass<GameInit>.Instance.NowGKid == 9)
                 {
                     (GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_9).AddScore(2);
-                    var a = (GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_9).isWillChangeNowType;
-                    if (a)
+                    if ((GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_9).isWillChangeNowType)
                     {
                         (GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_9).GoChange();
                     }

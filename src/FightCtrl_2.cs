@@ -369,8 +369,7 @@ public class FightCtrl_2 : FightBase
             if (SingleClass<GameInit>.Instance.NowGKid == 7)
             {
                 (GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_7).AddScore(1);
-                bool KanChaiIsChang = (GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_7).isWillChangeNowType;
-                if (KanChaiIsChang)
+                if ((GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_7).isWillChangeNowType)
                 {
                     (GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_7).GoChange();
                 }
@@ -378,8 +377,7 @@ public class FightCtrl_2 : FightBase
             else if (SingleClass<GameInit>.Instance.NowGKid == 13)
             {
                 (GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_13).AddScore(1);
-                bool KanChaiIsChang = (GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_13).isWillChangeNowType;
-                if (KanChaiIsChang)
+                if ((GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_13).isWillChangeNowType)
                 {
                     (GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl as FightCtrl_13).GoChange();
                 }
