@@ -321,8 +321,8 @@ public class FightCtrl_1 : FightBase
         BlackRen.transform.parent = ParentTransform;
 
 
-        WhiteRen.transform.localPosition = new Vector3((int)WhiteRenPos == 0 ? LeftPosX : RightPosX, RenInitPosy);
-        BlackRen.transform.localPosition = new Vector3((int)BlackRenPos == 0 ? LeftPosX : RightPosX, RenInitPosy);
+        WhiteRen.transform.localPosition = new Vector3(WhiteRenPos == PostionType.Left ? LeftPosX : RightPosX, RenInitPosy);
+        BlackRen.transform.localPosition = new Vector3(BlackRenPos == PostionType.Left ? LeftPosX : RightPosX, RenInitPosy);
     }
 
     public void DestroyRen()

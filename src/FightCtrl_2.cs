@@ -343,8 +343,8 @@ public class FightCtrl_2 : FightBase
 
         WhiteRen.transform.parent = ParentTransform;
         BlackRen.transform.parent = ParentTransform;
-        WhiteRen.transform.localPosition = new Vector3(WhiteRenPos == 0 ? LeftPosX : RightPosX, RenInitPosy, 0);
-        BlackRen.transform.localPosition = new Vector3(BlackRenPos == 0 ? LeftPosX : RightPosX, RenInitPosy, 0);
+        WhiteRen.transform.localPosition = new Vector3(WhiteRenPos == PostionType.Left ? LeftPosX : RightPosX, RenInitPosy, 0);
+        BlackRen.transform.localPosition = new Vector3(BlackRenPos == PostionType.Left ? LeftPosX : RightPosX, RenInitPosy, 0);
     }
     /// <summary>
     ///  销毁两个角色
@@ -442,12 +442,12 @@ public class FightCtrl_2 : FightBase
         // first one the score exceeds picks the interval at the same index in CreateGunTimeChang.
         // Both lists must be the same length and sorted ascending. With thresholds [10,30] and
         // intervals [0.8,0.6], a score of 35 gives 0.6.
-        ArrayList CreateGunTimeChangeScoreArr = SingleClass<DrunkerFun>.Instance.StringToArrayList(theGkDate.TheGkDates[Datteid].CreateGunTimeChangScore, 0);
+        ArrayList CreateGunTimeChangeScoreArr = SingleClass<DrunkerFun>.Instance.StringToArrayList(theGkDate.TheGkDates[Datteid].CreateGunTimeChangScore, CovertDataType.Num);
         for (int i = CreateGunTimeChangeScoreArr.Count - 1; i > -1; i--)
         {
             if (ToShowScore > (int)CreateGunTimeChangeScoreArr[i])
             {
-                CreateKuaiTime = (float)SingleClass<DrunkerFun>.Instance.StringToArrayList(theGkDate.TheGkDates[Datteid].CreateGunTimeChang, 2)[i];
+                CreateKuaiTime = (float)SingleClass<DrunkerFun>.Instance.StringToArrayList(theGkDate.TheGkDates[Datteid].CreateGunTimeChang, CovertDataType.Float)[i];
                 break;
             }
         }
