@@ -123,10 +123,10 @@ public static class DictionryUtils
             }
             else if (rtn is string)
             {
-                float integer;
-                if (float.TryParse((string)rtn, out integer))
+                float result;
+                if (float.TryParse((string)rtn, out result))
                 {
-                    return integer;
+                    return result;
                 }
             }
         }
