@@ -10,9 +10,6 @@ public class EventAnalyticsKey
     /// 点击开始
     /// </summary>
     public const string EA_click_go_first = "click_go";
-    /// <summary>
-    /// Constant name and value as they stand. Not explained here.
-    /// </summary>
     public const string Click_KT = "Click_KT";
     /// <summary>
     /// 主页商店
