@@ -27,7 +27,6 @@ public class FinishJumpControlTrack : TrackAsset
             // The cast holds because TrackClipType limits this track to FinishJumpControlAsset
             // clips.
             FinishJumpControlAsset markerClip = (FinishJumpControlAsset)clip.asset;
-            var name = clip.displayName;
             // When several clips share a current name, the first clip wins. The later ones are
             // relabelled, but their times are never used.
             if (!behavior.clipsTimeInfo.ContainsKey(markerClip.current))
