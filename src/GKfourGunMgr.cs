@@ -125,24 +125,24 @@ public class GKfourGunMgr : MonoBehaviour
         fightCtrl.isTouch = false;
         MoveType = type;
         StartPos = transform.localPosition;
-        float z = 0;
+        float toY = 0;
         if (type == 0)
         {
-            z = transform.localPosition.y;
+            toY = transform.localPosition.y;
             GunSpeed = SingleClass<GameInit>.Instance.GKfourGunInitSpeed;
         }
         else if (type == 1)
         {
-            z = 0;
+            toY = 0;
             GunSpeed = 10f;
         }
         if (GunPostionType == PostionType.Left)
         {
-            ToPos = new Vector3(fightCtrl.LeftToGunX, z);
+            ToPos = new Vector3(fightCtrl.LeftToGunX, toY);
         }
         else if (GunPostionType == PostionType.Right)
         {
-            ToPos = new Vector3(fightCtrl.RightToGunX, z);
+            ToPos = new Vector3(fightCtrl.RightToGunX, toY);
         }
         startMoveTime = Time.time; 
         isMove = true;
