@@ -153,14 +153,14 @@ public class FightCtrl_6 : FightBase {
         // they can resume.
         Destroy (SmallBall);
         //清除所有小球的移动
-        GameObject[] SmallBalls = GameObject.FindGameObjectsWithTag ("BigBall");
-        for (int i = 0; i < SmallBalls.Length; i++) {
-            Rigidbody2D rg = SmallBalls [i].GetComponent<Rigidbody2D> ();
+        GameObject[] BigBalls = GameObject.FindGameObjectsWithTag ("BigBall");
+        for (int i = 0; i < BigBalls.Length; i++) {
+            Rigidbody2D rg = BigBalls [i].GetComponent<Rigidbody2D> ();
             if (rg != null) {
                 rg.Sleep ();
                 rg.constraints = RigidbodyConstraints2D.FreezePositionY;
             }
-            SmallBalls[i].GetComponent<GksixBallMgr>().IsScale = false;
+            BigBalls[i].GetComponent<GksixBallMgr>().IsScale = false;
         }
     }
 
@@ -192,9 +192,9 @@ public class FightCtrl_6 : FightBase {
             }
             Destroy (SmallBall);
             isHaveSmallBall = false;
-            GameObject[] SmallBalls = GameObject.FindGameObjectsWithTag ("BigBall");
-            for (int i = 0; i < SmallBalls.Length; i++) {
-                SmallBalls [i].GetComponent<GksixBallMgr> ().Iscontinue = true;
+            GameObject[] BigBalls = GameObject.FindGameObjectsWithTag ("BigBall");
+            for (int i = 0; i < BigBalls.Length; i++) {
+                BigBalls [i].GetComponent<GksixBallMgr> ().Iscontinue = true;
             }
 
             //关于人的
