@@ -280,17 +280,17 @@ public class FightCtrl_5 : FightBase {
 
         GameObject SmallBall = SingleClass<ResourceMgr>.Instance.LoadResource (ResourseType.NoUI, SmallBallName, "GK5");
         SmallBall.transform.parent = ParentTransform;
-        int a = UnityEngine.Random.Range (0, 2);
+        int posTypeX = UnityEngine.Random.Range (0, 2);
         // One reroll only lowers the chance of repeating the previous lane; the same lane can
         // still come twice.
-        if (a == oldPosTypeX) {
-            a = UnityEngine.Random.Range (0, 2);
+        if (posTypeX == oldPosTypeX) {
+            posTypeX = UnityEngine.Random.Range (0, 2);
         }
-        oldPosTypeX = a;
+        oldPosTypeX = posTypeX;
         float x = 0;
-        if (a == 0) {
+        if (posTypeX == 0) {
             x = LeftPosX;
-        } else if (a == 1) {
+        } else if (posTypeX == 1) {
             x = RightPosX;
         }
         // Balls spawn 2.25 units below the big ball.
