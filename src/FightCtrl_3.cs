@@ -415,14 +415,12 @@ public class FightCtrl_3 : FightBase
 			if (SingleClass<GameInit>.Instance.GKType == 1) {
 				if (SingleClass<GameInit>.Instance.NowGKid == 9) {
 					(GameObject.Find ("FightCtrl").GetComponent<FightCtrol> ().fightCtrl as FightCtrl_9).AddScore (2);
-					bool value = (GameObject.Find ("FightCtrl").GetComponent<FightCtrol> ().fightCtrl as FightCtrl_9).isWillChangeNowType;
-					if (value) {
+					if ((GameObject.Find ("FightCtrl").GetComponent<FightCtrol> ().fightCtrl as FightCtrl_9).isWillChangeNowType) {
 						(GameObject.Find ("FightCtrl").GetComponent<FightCtrol> ().fightCtrl as FightCtrl_9).GoChange ();
 					}
 				} else if (SingleClass<GameInit>.Instance.NowGKid == 13) {
 					(GameObject.Find ("FightCtrl").GetComponent<FightCtrol> ().fightCtrl as FightCtrl_13).AddScore (2);
-					bool value = (GameObject.Find ("FightCtrl").GetComponent<FightCtrol> ().fightCtrl as FightCtrl_13).isWillChangeNowType;
-					if (value) {
+					if ((GameObject.Find ("FightCtrl").GetComponent<FightCtrol> ().fightCtrl as FightCtrl_13).isWillChangeNowType) {
 						(GameObject.Find ("FightCtrl").GetComponent<FightCtrol> ().fightCtrl as FightCtrl_13).GoChange ();
 					}
 				}
