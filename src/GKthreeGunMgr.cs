@@ -77,8 +77,7 @@ public class GKthreeGunMgr : MonoBehaviour
                 // source.
                 gameObject.SetActive(false);
                 SingleClass<MusicMgr>.Instance.PlayMusci( gameObject, "hit");
-                Predicate<String> pre = new Predicate<string>(IsBody);
-                int index = CollList.FindIndex(pre);
+                int index = CollList.FindIndex(IsBody);
                 fightCtrl.isOver = true;
                 Transform rengo = CollArrays[index].gameObject.transform.parent;
 
@@ -94,8 +93,7 @@ public class GKthreeGunMgr : MonoBehaviour
                 fightCtrl.isMove = false;
                 istest = false;
                 GunState = 1;
-                Predicate<String> pre = new Predicate<string>(IsHead);
-                int index = CollList.FindIndex(pre);
+                int index = CollList.FindIndex(IsHead);
                 Transform rengo = CollArrays[index].gameObject.transform.parent;
                 // Stays empty if the character type is neither Top nor Bottom.
                 string playname = String.Empty;

@@ -111,10 +111,9 @@ public class GKtwoKuaiMgr : MonoBehaviour
             SingleClass<MusicMgr>.Instance.PlayMusci(this.gameObject, "hit");
             KuaiState = 3;
             
-            Predicate<string> ReDowmShooterUpForce = IsHead;
             // CollList was filled in the same order as coll1, so this index also picks the
             // matching collider in coll1.
-            int index = CollList.FindIndex(ReDowmShooterUpForce);
+            int index = CollList.FindIndex(IsHead);
             fightCtrl.isOver = true;
             Transform tempPare = coll1[index].gameObject.transform.parent;
             tempPare.GetComponent<GKtwoRenMgr>().isMove = false;
@@ -130,8 +129,7 @@ public class GKtwoKuaiMgr : MonoBehaviour
 
         else if (!CollList.Contains("Head") && CollList.Contains("Body"))
         {
-            Predicate<string> ReDowmShooterUpForce1 = IsBody;
-            int rindex = CollList.FindIndex(ReDowmShooterUpForce1);
+            int rindex = CollList.FindIndex(IsBody);
             // The Body collider's parent is the object carrying GKtwoRenMgr; the block stays in
             // state 0, so the character is lifted again on every frame it still overlaps.
             Transform tempPare = coll1[rindex].gameObject.transform.parent;
