@@ -98,9 +98,7 @@ public class GachaButton : MonoBehaviour
     {
         int timeMinutes = m_currentTimeCountDown / 60;
         int timeSeconds = m_currentTimeCountDown % 60;
-        string text = string.Format("{0:00}:{1:00}", timeMinutes, timeSeconds);
-
-        return text;
+        return string.Format("{0:00}:{1:00}", timeMinutes, timeSeconds);
     }
 
     /// <summary>
@@ -121,11 +119,11 @@ public class GachaButton : MonoBehaviour
             return;
         }
 
-        GameObject obj = Instantiate(Resources.Load("UIPrefab/UIWindows/Home/WinPopup")) as GameObject;
-        obj.transform.parent = transform.parent.parent;
-        obj.transform.localScale = new Vector3(1, 1, 1);
+        GameObject popup = Instantiate(Resources.Load("UIPrefab/UIWindows/Home/WinPopup")) as GameObject;
+        popup.transform.parent = transform.parent.parent;
+        popup.transform.localScale = new Vector3(1, 1, 1);
         string tip = GUIUtils.GetTermTranslation("TIP_NOAD");
-        obj.GetComponent<WinPopup>().Init(tip, null, WinPopup.WinType.defaultWin, null, null);
+        popup.GetComponent<WinPopup>().Init(tip, null, WinPopup.WinType.defaultWin, null, null);
         Yodo1SDKManager.Instance.AnalyticsData("VideoNotReady", "1");
     }
 
