@@ -74,7 +74,6 @@ public class GKoneGunMgr : MonoBehaviour
     {
         gameObject.transform.parent = fightCtrl.ParentTransform;
         gameObject.transform.localRotation =  Quaternion.Euler(0, 0, 0);
-        Vector3 gunlocalpos = gameObject.transform.localPosition;
         // Height counts in whole projectile heights above the stack base, plus half a height to
         // centre it. Example: GunH 1, Score 2, white (GunType 1), GKoneGunNum 3 gives y = 0.5 + 6
         // = 6.5, so white sits one slot above black.

@@ -214,7 +214,7 @@ public class GameDataManager : MonoBehaviour
         get
         {
             DateTime dateTime;
-            bool success = DateTime.TryParse(m_gameData.BuffExpirationTime, out dateTime);
+            DateTime.TryParse(m_gameData.BuffExpirationTime, out dateTime);
             return dateTime;
         }
         set { m_gameData.BuffExpirationTime = value.ToString(); }
