@@ -73,10 +73,10 @@ public class GKtenfiveGunMgr : MonoBehaviour
             {
                 // The lerp factor is elapsed time times GunSpeed; at GunSpeed 10 the move finishes
                 // in 0.1 s.
-                float dis = (Time.time - startMoveTime) * GunSpeed;
-                transform.localPosition = Vector3.Lerp(StartPos, ToPos, Mathf.Clamp(dis, 0f, 1f));
+                float progress = (Time.time - startMoveTime) * GunSpeed;
+                transform.localPosition = Vector3.Lerp(StartPos, ToPos, Mathf.Clamp(progress, 0f, 1f));
                 // Only type 1 moves trigger the controller animation when they arrive.
-                if (Mathf.Clamp(dis, 0f, 1f) == 1)
+                if (Mathf.Clamp(progress, 0f, 1f) == 1)
                 {
                     isMove = false;
                     if (MoveType == 1)

@@ -21,7 +21,7 @@ public class GKtwoRenMgr : RenMgrBase
 
     public Vector3 OldPos { get; set; }
 
-    private float dir_x;
+    private float moveStep;
     Vector3 ToPos;//移动目的点
     void Start()
     {
@@ -63,7 +63,7 @@ public class GKtwoRenMgr : RenMgrBase
         if (isMove)
         {
             //连续改变obj的位置  使其慢慢靠近目的点
-            this.gameObject.transform.localPosition = Vector3.MoveTowards(this.gameObject.transform.localPosition, ToPos, dir_x);
+            this.gameObject.transform.localPosition = Vector3.MoveTowards(this.gameObject.transform.localPosition, ToPos, moveStep);
             if (Mathf.Abs(this.gameObject.transform.localPosition.x - ToPos.x) < 0.01f)
             {
                 if (isChangeDirection)
@@ -83,7 +83,7 @@ public class GKtwoRenMgr : RenMgrBase
         // The step is a quarter of the distance, fixed when the move starts, so MoveTowards
         // arrives on the fourth FixedUpdate whatever the distance; for example, moving from x 0 to
         // 2 gives steps of 0.5.
-        dir_x = Mathf.Abs(ToPos.x - this.gameObject.transform.localPosition.x) / 4;
+        moveStep = Mathf.Abs(ToPos.x - this.gameObject.transform.localPosition.x) / 4;
         isMove = true;//刚开始移动
 
     }

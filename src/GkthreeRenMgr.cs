@@ -10,7 +10,7 @@ public class GkthreeRenMgr : MonoBehaviour
     void Start()
     {
         fightCtrl = GameObject.Find("FightCtrl").GetComponent<FightCtrl_3>();
-        tor = this.gameObject.GetComponent<Animator>();
+        animator = this.gameObject.GetComponent<Animator>();
     }
 
     
@@ -25,7 +25,7 @@ public class GkthreeRenMgr : MonoBehaviour
     }
 
 
-    private Animator tor;
+    private Animator animator;
     // Update is called once per frame
     void Update()
     {
