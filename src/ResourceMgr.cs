@@ -71,7 +71,7 @@ public class ResourceMgr : SingleClass<ResourceMgr>
         }
 
         // If neither the table nor Resources has the path, itemObj is null and Instantiate throws.
-        GameObject Item = GameObject.Instantiate(itemObj) as GameObject;
+        GameObject Item = GameObject.Instantiate(itemObj);
         if (type != ResourseType.Json)
         {
             #region 正常语言
@@ -121,7 +121,6 @@ public class ResourceMgr : SingleClass<ResourceMgr>
         sb.Append(@"Json/").Append(name);
         // Resources.Load returns a TextAsset, whose ToString gives its text; a missing asset makes
         // this line throw.
-        string json = Resources.Load(sb.ToString()).ToString();
-        return json;
+        return Resources.Load(sb.ToString()).ToString();
     }
 }
