@@ -266,7 +266,6 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
 			}
 			else
 			{
-				 maxValue = fightCtrl.OldUserScore;
 				 maxValue = fightCtrl.OldUserScore - currentScore;
 				NextStarLabel.text = string.Format(GUIUtils.GetTermTranslation("OVER_NEWSCORE"), maxValue);
 			}
@@ -459,8 +458,8 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
 		// past 15 entries.
 		StarScore.Clear();
 		//比如stick文件中，80，220，320，-1，-1---出现位置-->Background/Fight/CantainerCtrl/BaseContainer/OverContainerCenter/PanelStar/SprStar (1/2/3/4/5)/Label
-		string jsonFightMaterialsString = SingleClass<ResourceMgr>.Instance.LoadJson(starScoreFileName);
-		TheStartScore = JsonUtility.FromJson<StartScore>(jsonFightMaterialsString);
+		string starScoreJson = SingleClass<ResourceMgr>.Instance.LoadJson(starScoreFileName);
+		TheStartScore = JsonUtility.FromJson<StartScore>(starScoreJson);
 		StarScore_1 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.stick,0).ToArray(typeof(int)) as int[]);
 		StarScore_2 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.brick,0).ToArray(typeof(int)) as int[]);
 		StarScore_3 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.highshort,0).ToArray(typeof(int)) as int[]);
@@ -676,7 +675,7 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
 
 	private void UpdateDataByBuff()
 	{
-		var oldStar = GKDataManager.Instance.getScoreByGkId(SingleClass<GameInit>.Instance.LevelID - 1);
+		var oldScore = GKDataManager.Instance.getScoreByGkId(SingleClass<GameInit>.Instance.LevelID - 1);
 		var newScore = fightCtrl.Score + (isPermanentScore ? (int) GameDataManager.ActiveBuffValue : 0);
 		// Stores the boosted score only when it beats the previous best.
 		if (fightCtrl.OldUserScore < newScore)
@@ -699,7 +698,7 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
 
 		// The difference pays only the gap between rewards for the stored score and the boosted
 		// one. Example: 25 versus 40 pays 15, and a negative gap is clamped to 0.
-		int oldReward = CaculateReward(oldStar, SingleClass<GameInit>.Instance.LevelID, StarNum);
+		int oldReward = CaculateReward(oldScore, SingleClass<GameInit>.Instance.LevelID, StarNum);
 		int newReward = CaculateReward(newScore, SingleClass<GameInit>.Instance.LevelID, newStarNum);
 		int addReward = newReward - oldReward;
 		Debug.Log(" old 新增奖励 " + oldReward + " 新的新增奖励" + newReward + " temp " + addReward);
