@@ -58,9 +58,9 @@ public class OverNumAnimator : MonoBehaviour
 	{
 		// Timed to finish 0.01 s before the star clips end, and clamped at 0 when no stars were
 		// earned.
-		double width = (OverContainerCenterCtrlSelf.Instance.StarsTimeDuration() - 0.01);
-		width = Mathf.Max(0, (float)width);
-		ScoreAnimation(label, 0, overContainerCenterCtrlSelf.fightCtrl.Score, (float)width, GUIUtils.GetTermTranslation("OVER_CURRENTSCORE"));
+		double starsDuration = (OverContainerCenterCtrlSelf.Instance.StarsTimeDuration() - 0.01);
+		starsDuration = Mathf.Max(0, (float)starsDuration);
+		ScoreAnimation(label, 0, overContainerCenterCtrlSelf.fightCtrl.Score, (float)starsDuration, GUIUtils.GetTermTranslation("OVER_CURRENTSCORE"));
 	}
 
 	public void NextStarScores()
@@ -121,7 +121,6 @@ public class OverNumAnimator : MonoBehaviour
 	IEnumerator AdTime(float a_sec)
 	{
 		totalTime = a_sec;
-		float delta = 0.05f;
 		// totalTime is lowered in Update, so this loop only redraws the label and fill. The label
 		// shows 5 down to 1 by adding 1 to the truncated time.
 		while(totalTime > 0)
