@@ -17,7 +17,7 @@ public class LabDaoJiShiCtrlSelf : MonoBehaviour
 
     private LabDaoJiShiCtrlSelf.Source m_source;
     /// <summary>
-    /// Counts from 4 so the label reads 3, 2, 1 before the action fires at num &lt;= 1.
+    /// Counts from 4 so the label reads 3, 2, 1 before the action fires at secondsLeft &lt;= 1.
     /// </summary>
     private float times= 4f;
     private float startTime;
@@ -77,12 +77,12 @@ public class LabDaoJiShiCtrlSelf : MonoBehaviour
     private void UpdateGoDaoJishi()
     {
 
-        double num = times - (Time.realtimeSinceStartup - startTime);
+        double secondsLeft = times - (Time.realtimeSinceStartup - startTime);
 
-        gameObject.GetComponent<UILabel>().text = ((int)num).ToString();
+        gameObject.GetComponent<UILabel>().text = ((int)secondsLeft).ToString();
 
 
-        if (num <= 1)
+        if (secondsLeft <= 1)
         {
 
             // Every handler resets m_source to NONE, so each action fires only once per countdown.
