@@ -84,10 +84,10 @@ public class MusicMgr : SingleClass<MusicMgr>
         if (music_ha_type == 0)
         {
             //找到特定的资源名称
-            GameObject ha = GameObject.Find("ha1");
-            if (ha != null)
+            GameObject ha1Obj = GameObject.Find("ha1");
+            if (ha1Obj != null)
             {
-                PlayMusci(ha, "ha1");
+                PlayMusci(ha1Obj, "ha1");
             }
             else
             {
@@ -98,10 +98,10 @@ public class MusicMgr : SingleClass<MusicMgr>
         else if (music_ha_type == 1)
         {
             //找到特定的资源名称
-            GameObject ha1 = GameObject.Find("ha2");
-            if (ha1 != null)
+            GameObject ha2Obj = GameObject.Find("ha2");
+            if (ha2Obj != null)
             {
-                PlayMusci(ha1, "ha2");
+                PlayMusci(ha2Obj, "ha2");
             }
             else
             {
