@@ -265,8 +265,8 @@ public class SpriteBgCtrlSelf : MonoBehaviour
                 default: break;
             }
         }
-        int num = TrueBgRandomNum - 1;
-        spriteRenderer.color = hexColor(R[num], G[num], B[num]);
+        int colorIndex = TrueBgRandomNum - 1;
+        spriteRenderer.color = hexColor(R[colorIndex], G[colorIndex], B[colorIndex]);
     }
     public Color hexColor(float r, float g, float b)
     {
