@@ -222,7 +222,7 @@ public partial class ScrollGKCtrlSelf : UIWindowBase
                     spriteName = "star_2";
                 }
                 // Depth is int.MaxValue so the stars draw above the button sprite.
-                UISprite sps = NGUITools.AddSprite(button.gameObject, traceAtlas, spriteName, 2147483647);  //添加Sprite
+                UISprite sps = NGUITools.AddSprite(button.gameObject, traceAtlas, spriteName, int.MaxValue);  //添加Sprite
                 sps.transform.localPosition = new Vector3(SingleClass<GameInit>.Instance.HomeScrollViewItemStartPosInitX + j * (startImageW + startJianGe), SingleClass<GameInit>.Instance.HomeScrollViewItemStartPosY, 0);  //设置位置
                 sps.transform.localScale = new Vector3(0.6f, 0.6f, 1);
             }
