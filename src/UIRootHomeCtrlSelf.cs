@@ -232,7 +232,6 @@ public class UIRootHomeCtrlSelf : UIWindowBase
     {
         if (IsCheckm_AsyncOperation && m_AsyncOperation!=null)
         {
-            int LodingProgress = 0;
             // Unity holds an async load at progress 0.9 while allowSceneActivation is false, so
             // reaching 0.9 means the scene is loaded and only waits for this switch.
             if (m_AsyncOperation.progress >= 0.9f)
@@ -247,14 +246,14 @@ public class UIRootHomeCtrlSelf : UIWindowBase
     IEnumerator Jishiqi()
     {
         yield return new WaitForSeconds(0.1f);
-        if (ttttt < 100)
-            ttttt += 1;
-        PanelLoding.Find("SprLoding").Find("Label").GetComponent<UILabel>().text = ttttt.ToString();
+        if (loadingProgress < 100)
+            loadingProgress += 1;
+        PanelLoding.Find("SprLoding").Find("Label").GetComponent<UILabel>().text = loadingProgress.ToString();
         GoJishiqi();
     }
 
     bool IsCheckm_AsyncOperation = false;   //disallow load new page  when go is not finished
-    int ttttt = 0;
+    int loadingProgress = 0;
 
     void GoJishiqi()
     {
@@ -346,8 +345,7 @@ public class UIRootHomeCtrlSelf : UIWindowBase
         int Hours = int.Parse(some[3]);
         int Minuts = int.Parse(some[4]);
         int Second = int.Parse(some[5]);
-        string Time_s = Year.ToString() + "-" + Month.ToString() + "-" + Day.ToString();
-        this.Time_s = Time_s;
+        Time_s = Year.ToString() + "-" + Month.ToString() + "-" + Day.ToString();
     }
 
     /// <summary>home menu buttons on click functions</summary>
@@ -611,7 +609,7 @@ public class UIRootHomeCtrlSelf : UIWindowBase
             // The offset grows by gap + GKImageH per index; with a gap of 40, block 2 gets 2*40 +
             // 2*380 = 840.
             int height = i * SingleClass<GameInit>.Instance.HomeScrollViewItemJanGe + i * GKImageH;
-            if ((int)SingleClass<GameInit>.Instance.APKtype == (int)APKType.Lite)
+            if (SingleClass<GameInit>.Instance.APKtype == APKType.Lite)
             {
             }
             // Adds -189 plus a quarter of the gap using integer division: a gap of 40 gives 840 -
