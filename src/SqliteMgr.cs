@@ -57,7 +57,7 @@ public class SqliteMgr : SingleClass<SqliteMgr>
     //查
     public string SelectString(string tableName, string[] items, string[] colNames, string[] operations, string[] colValues)
     {
-        string resultsound = string.Empty;
+        string result = string.Empty;
 
         SQLiteHelper sh = new SQLiteHelper(connectionString);
         SqliteDataReader reader = sh.ReadTable(tableName, items, colNames, operations, colValues);
@@ -65,31 +65,31 @@ public class SqliteMgr : SingleClass<SqliteMgr>
         {
             // Only items[0] is read back; items must hold at least one entry, and the other
             // entries only shape the query in ReadTable.
-            resultsound = reader.GetString(reader.GetOrdinal(items[0]));
+            result = reader.GetString(reader.GetOrdinal(items[0]));
         }
         sh.CloseConnection();
-        return resultsound;
+        return result;
     }
     //查
     public int SelectInt(string tableName, string[] items, string[] colNames, string[] operations, string[] colValues)
     {
-        int resultsound = -1;
+        int result = -1;
 
         SQLiteHelper sh = new SQLiteHelper(connectionString);
         SqliteDataReader reader = sh.ReadTable(tableName, items, colNames, operations, colValues);
         if (reader.Read())
         {
-            resultsound = reader.GetInt32(reader.GetOrdinal(items[0]));
+            result = reader.GetInt32(reader.GetOrdinal(items[0]));
         }
         sh.CloseConnection();
-        return resultsound;
+        return result;
     }
 
     //改
     public void Update(string tableName, string[] colNames, string[] colValues, string key, string operations, string value)
     {
         SQLiteHelper sh = new SQLiteHelper(connectionString);
-        SqliteDataReader reader = sh.UpdateValues(tableName, colNames, colValues, key, operations, value);
+        sh.UpdateValues(tableName, colNames, colValues, key, operations, value);
         sh.CloseConnection();
     }
     //增
