@@ -98,8 +98,7 @@ public class UIReviveCoinCtrl : MonoBehaviour {
                         GameObject obj = Instantiate(Resources.Load("UIPrefab/UIWindows/Home/WinPopup")) as GameObject;
                         obj.transform.parent = transform.parent.parent;
                         obj.transform.localScale = new Vector3(1, 1, 1);
-                        string showId = GUIUtils.GetTermTranslation("TIP_NOAD");
-                        obj.GetComponent<WinPopup>().Init(showId, null, WinPopup.WinType.defaultWin);
+                        obj.GetComponent<WinPopup>().Init(GUIUtils.GetTermTranslation("TIP_NOAD"), null, WinPopup.WinType.defaultWin);
                     }
 
                 });
@@ -109,8 +108,7 @@ public class UIReviveCoinCtrl : MonoBehaviour {
                 GameObject obj = Instantiate(Resources.Load("UIPrefab/UIWindows/Home/WinPopup")) as GameObject;
                 obj.transform.parent = transform.parent.parent;
                 obj.transform.localScale = new Vector3(1, 1, 1);
-                string showId = GUIUtils.GetTermTranslation("TIP_COINENOUGH");
-                obj.GetComponent<WinPopup>().Init(showId, null, WinPopup.WinType.defaultWin);
+                obj.GetComponent<WinPopup>().Init(GUIUtils.GetTermTranslation("TIP_COINENOUGH"), null, WinPopup.WinType.defaultWin);
             }
         }
     }
@@ -196,8 +194,6 @@ public class UIReviveCoinCtrl : MonoBehaviour {
     /// <returns></returns>
     private string CountDownTimeToString()
     {
-        string strShow = string.Empty;
-
         //计算
         int min = m_currentTimeCountDown / 60;
         int hour = min / 60;
@@ -205,7 +201,6 @@ public class UIReviveCoinCtrl : MonoBehaviour {
 
         int sec = m_currentTimeCountDown % 60;
 
-        strShow = string.Format(GUIUtils.GetTermTranslation("COIN_TIME"), hour, min, sec);
-        return strShow;
+        return string.Format(GUIUtils.GetTermTranslation("COIN_TIME"), hour, min, sec);
     }
 }
