@@ -25,8 +25,7 @@ public class UIItemReviveCoin : MonoBehaviour
         {
             var go = Instantiate(m_ReviveCoinPrefab);
             go.transform.SetParent(m_grid.transform, false);
-            UIReviveCoinState ctrl = go.GetComponent<UIReviveCoinState>();
-            m_reviveCoinList.Add(ctrl);
+            m_reviveCoinList.Add(go.GetComponent<UIReviveCoinState>());
         }
 
         m_grid.repositionNow = true;
