@@ -56,9 +56,7 @@ public class Sprite_EvneNexlogoCtrlSelf : MonoBehaviour
     }
     IEnumerator LoadingScene()
     {
-        string strSceneName = string.Empty; 
-        
-        strSceneName = "Scene_" + SceneType.Home.ToString();
+        string strSceneName = "Scene_" + SceneType.Home.ToString();
 
         m_AsyncOperation = SceneManager.LoadSceneAsync(strSceneName);
         // Activation is held back until the Go button sets it to true.

@@ -446,8 +446,7 @@ public class UIRootHomeCtrlSelf : UIWindowBase
     /// <returns></returns>
     IEnumerator LoadingScene()
     {
-        string strSceneName = string.Empty;
-        strSceneName = "Scene_" + SceneType.Fight.ToString();
+        string strSceneName = "Scene_" + SceneType.Fight.ToString();
 
         // The flag is raised before the load starts so Update begins checking on the next frame;
         // activation is held back so the counter runs until Update releases it.
