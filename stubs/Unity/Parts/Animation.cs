@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Animator, Animation (legacy) and AnimationClip. Nothing is drawn:
+// Stand-in for Unity's UnityEngine.Animator, Animation (legacy), AnimationClip and AnimationEvent. Nothing is drawn:
 // a clip is a name, a length and its events, written in the view. Playing a clip runs its clock on
 // game time (Time.deltaTime, times the animator's speed); each event, when its time comes, calls its
 // method on the component's GameObject by SendMessage, as Unity's animation events do.
@@ -7,6 +7,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    [Serializable]
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+        public string stringParameter;
+        public float floatParameter;
+        public int intParameter;
+    }
+
     public class AnimationClip : Object
     {
         public float length;
@@ -14,7 +24,7 @@ namespace UnityEngine
         // Animator only: the state that follows when a clip that does not loop has ended
         // (an exit-time transition in Unity's controller).
         public string next;
-        public Event[] events;
+        public AnimationEvent[] events;
         // Transform curves: "localScale" or "localPosition" of the object at path ("" = the
         // animated object), sampled linearly between keys and held after the last one.
         public Curve[] curves;
@@ -50,16 +60,6 @@ namespace UnityEngine
             }
         }
 
-        [Serializable]
-        public class Event
-        {
-            public float time;
-            public string functionName;
-            public string stringParameter;
-            public float floatParameter;
-            public int intParameter;
-        }
-
         // Sends the events timed in (from, to] (from included when `fresh`), wrapping a looping clip.
         internal void Fire(GameObject go, float from, float to, bool fresh)
         {
@@ -67,7 +67,7 @@ namespace UnityEngine
             while (true)
             {
                 float end = loop && length > 0 ? Math.Min(to, length) : to;
-                foreach (Event e in events)
+                foreach (AnimationEvent e in events)
                 {
                     if ((fresh ? e.time >= from : e.time > from) && e.time <= end)
                     {
