@@ -1,4 +1,4 @@
-// The fight (issue 4), played the README way: a level tile, the countdown, every level to game over, the
+// The fight, played the README way: a level tile, the countdown, every level to game over, the
 // results and the saved best score, pause.
 using System;
 using System.Collections.Generic;

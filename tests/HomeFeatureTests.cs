@@ -1,4 +1,4 @@
-// Issue 6, the home screen's features: each job runs Play on a script and a fresh data folder;
+// The home screen's features: each job runs Play on a script and a fresh data folder;
 // the rules beneath run in-process on the save database SaveDataTests prepares.
 using System;
 using System.Collections.Generic;

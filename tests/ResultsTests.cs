@@ -1,4 +1,4 @@
-// Issue 5, the results window: each job plays a real game over with Play on a script and a fresh
+// The results window: each job plays a real game over with Play on a script and a fresh
 // data folder; the rules beneath run in-process on the save database SaveDataTests prepares.
 using System;
 using System.Linq;
