@@ -322,7 +322,7 @@ public class HomeRuleTests
     {
         string file = Path.Combine(PlayRun.NewData(), "view.json");
         File.WriteAllText(file, json);
-        return (GameObject)UnityEngine.Object.Instantiate(Views.Prefab(file, file));
+        return UnityEngine.Object.Instantiate(Views.Prefab(file, file));
     }
 
     static string Director(string name, double duration, string tracks = "[]", string control = null) =>
