@@ -189,41 +189,41 @@ public class HomeRuleTests
     [Fact]
     public void MenuTutorialStringMarksLevelsSeen()
     {
-        var t = Tutorials();
+        var tutorials = Tutorials();
         GameDataManager.MenuTutorial = "10109010";
-        Assert.Equal(new[] { true, true, false, true, false }, Enumerable.Range(0, 5).Select(t.LevelClickShowTutoral));
-        t.setLevelTutorial(1);
+        Assert.Equal(new[] { true, true, false, true, false }, Enumerable.Range(0, 5).Select(tutorials.LevelClickShowTutoral));
+        tutorials.setLevelTutorial(1);
         Assert.Equal("10909010", GameDataManager.MenuTutorial);
-        t.setLevelTutorial(2);
+        tutorials.setLevelTutorial(2);
         Assert.Equal("10909010", GameDataManager.MenuTutorial);
         GameDataManager.MenuTutorial = "1010101010";
-        t.setLevelTutorial(4);
+        tutorials.setLevelTutorial(4);
         Assert.Equal("1010101010", GameDataManager.MenuTutorial);
         GameDataManager.MenuTutorial = "";
-        Assert.False(t.LevelClickShowTutoral(0));
+        Assert.False(tutorials.LevelClickShowTutoral(0));
     }
 
     [Fact]
     public void TutorialFlagsCloseAtTheSuccessThreshold()
     {
-        var t = Tutorials();
+        var tutorials = Tutorials();
         GameDataManager.isShowTutorialLevel1 = false;
         GameDataManager.isShowTutorialLevel4 = true;
-        Assert.Equal(new[] { false, false, true, false }, new[] { 0, 1, 4, 5 }.Select(t.isShowTutorial));
+        Assert.Equal(new[] { false, false, true, false }, new[] { 0, 1, 4, 5 }.Select(tutorials.isShowTutorial));
         GameInit.Instance.LevelID = 2;
         GameDataManager.isShowTutorialLevel2 = true;
         GameDataManager.PlayedCountLevel2 = 2;
         GameDataManager.WacthedTutorialLevel2 = 1;
-        t.setIsShowTutorial(Yodo1OnlineManager.GameSuccesTime - 1);
-        Assert.True(t.isShowTutorial(2));
-        var sent = Logs(() => t.setIsShowTutorial(Yodo1OnlineManager.GameSuccesTime));
-        Assert.False(t.isShowTutorial(2));
+        tutorials.setIsShowTutorial(Yodo1OnlineManager.GameSuccesTime - 1);
+        Assert.True(tutorials.isShowTutorial(2));
+        var sent = Logs(() => tutorials.setIsShowTutorial(Yodo1OnlineManager.GameSuccesTime));
+        Assert.False(tutorials.isShowTutorial(2));
         Assert.Contains(sent, l => l.EndsWith("analytics Tutorial_SuccessCount_Level_2_Count_2 = 1"));
         Assert.Contains(sent, l => l.EndsWith("analytics Watch_Tutorial_Level_2_Count_1 = 1"));
         GameDataManager.isShowTutorialLevel2 = true;
         GameDataManager.PlayedCountLevel2 = Yodo1OnlineManager.GameSuccesTime + 1;
-        sent = Logs(() => t.setIsShowTutorial(Yodo1OnlineManager.GameSuccesTime));
-        Assert.False(t.isShowTutorial(2));
+        sent = Logs(() => tutorials.setIsShowTutorial(Yodo1OnlineManager.GameSuccesTime));
+        Assert.False(tutorials.isShowTutorial(2));
         Assert.DoesNotContain(sent, l => l.Contains("analytics"));
     }
 
