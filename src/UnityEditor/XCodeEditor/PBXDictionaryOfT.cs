@@ -23,8 +23,8 @@ namespace UnityEditor.XCodeEditor
 				// isn't a PBXDictionary, or that lacks isa, throws.
 				if( ( (string)( (PBXDictionary)item.Value )["isa"] ).CompareTo( typeof( T ).Name ) == 0 ) 
 				{
-					T PBXObject = (T) Activator.CreateInstance( typeof( T ), new object[] { item.Key, (PBXDictionary)item.Value } );
-					Add( item.Key, PBXObject );
+					T newObject = (T) Activator.CreateInstance( typeof( T ), new object[] { item.Key, item.Value } );
+					Add( item.Key, newObject );
 				}
 			}
 		}
@@ -36,8 +36,8 @@ namespace UnityEditor.XCodeEditor
 				// The same filter and construction, applied to a sorted source.
 				if( ( (string)( (PBXDictionary)item.Value )["isa"] ).CompareTo( typeof( T ).Name ) == 0 ) 
 				{
-					T PBXObject = (T) Activator.CreateInstance( typeof( T ), new object[] { item.Key, (PBXDictionary)item.Value } );
-					Add( item.Key, PBXObject );
+					T newObject = (T) Activator.CreateInstance( typeof( T ), new object[] { item.Key, item.Value } );
+					Add( item.Key, newObject );
 				}
 			}
 		}
