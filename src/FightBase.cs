@@ -188,10 +188,10 @@ public class FightBase : FightBaseBase
 
     void OnEnable()
     {
-        if (SingleClass<GameInit>.Instance.GKType == 0)
+        if (SingleClass<GameInit>.Instance.GKType == (int)GkType.NGk)
         {
         }
-        else if (SingleClass<GameInit>.Instance.GKType == 1)
+        else if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk)
         {
             UIRootOver = GameObject.Find("UIRootOver").transform;
             SclorLabel = GameObject.Find("LabScoreTop").GetComponent<UILabel>();
@@ -213,11 +213,11 @@ public class FightBase : FightBaseBase
 
     void Start()
     {
-        if (SingleClass<GameInit>.Instance.GKType == 0)
+        if (SingleClass<GameInit>.Instance.GKType == (int)GkType.NGk)
         {
             // This test can never pass inside the GKType == 0 branch, so the code below always
             // runs for type 0.
-            if(SingleClass<GameInit>.Instance.GKType == 1&&SingleClass<GameInit>.Instance.NowGKid < 7)
+            if(SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk&&SingleClass<GameInit>.Instance.NowGKid < 7)
             {
                 return;
             }
@@ -238,7 +238,7 @@ public class FightBase : FightBaseBase
             // The Over window is registered so it is hidden while the shop is open.
             UIRootOverCtrl.Instance.m_showShopHideObj.Add(OverObj);
         }
-        else if (SingleClass<GameInit>.Instance.GKType == 1)
+        else if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk)
         {
             
         }

@@ -48,11 +48,11 @@ public class FightCtrl_1 : FightBase
     protected override void OnStart()
     {
         Init();
-        if (SingleClass<GameInit>.Instance.InFightType == 0)
+        if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.OneGo)
         {
             Go(0);
         }
-        else if (SingleClass<GameInit>.Instance.InFightType == 1)
+        else if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.DeleaGo)
         {
             StartCoroutine(DeleaGo(0));
         }
@@ -152,13 +152,13 @@ public class FightCtrl_1 : FightBase
     {
         // GKType 1 means this controller is hosted by another level, so ending is routed to the
         // host's controller instead of the base end handling.
-        if (SingleClass<GameInit>.Instance.GKType == 0)
+        if (SingleClass<GameInit>.Instance.GKType == (int)GkType.NGk)
         {
             base.Over();
             TheOver();
             ShakeCamare();
         }
-        else if (SingleClass<GameInit>.Instance.GKType == 1)//如果不是本身关卡，那么应该调用父类fightbase的over.
+        else if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk)//如果不是本身关卡，那么应该调用父类fightbase的over.
         {
             isOver = true;
             GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl.Over();
@@ -354,7 +354,7 @@ public class FightCtrl_1 : FightBase
     void CreateGun()
     {
         // A hosted level stops spawning after WillcreateTimes pieces so the host can take over.
-        if (SingleClass<GameInit>.Instance.GKType == 1)     //要求产生的木块次数成功时退出.
+        if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk)     //要求产生的木块次数成功时退出.
         {
             if (willCreateTimes_jishu == WillcreateTimes)
             {
@@ -436,7 +436,7 @@ public class FightCtrl_1 : FightBase
             Score += 2;
             SelfScore += 2;
 
-            if (SingleClass<GameInit>.Instance.GKType == 1)
+            if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk)
             {
                 // While hosted by level 7 or 9 the score is also pushed to that host, which may
                 // then switch its own mode.
@@ -478,11 +478,11 @@ public class FightCtrl_1 : FightBase
     void ChangeGunDownTime()        //产生枪支的时间改变
     {
         int theScore = 0;
-        if (SingleClass<GameInit>.Instance.GKType == 0)
+        if (SingleClass<GameInit>.Instance.GKType == (int)GkType.NGk)
         {
             theScore = Score;
         }
-        else if (SingleClass<GameInit>.Instance.GKType == 1)
+        else if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk)
         {
             theScore = SelfScore;
         }

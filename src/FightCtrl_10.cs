@@ -29,18 +29,18 @@ public class FightCtrl_10 : FightBase
     {
         // GKType 1 makes the hosted controller route its score, end and spawn limit back to this
         // level.
-        SingleClass<GameInit>.Instance.GKType = 1;
+        SingleClass<GameInit>.Instance.GKType = (int)GkType.MGk;
         fightCtrl_6 = gameObject.AddComponent<FightCtrl_6>();      //修改7号，为了配合这个异类关卡
         fightCtrl_6.Score = Score;
         // The hosted controller is registered with FightCtrol before it is initialised and
         // started.
         GameObject.Find("FightCtrl").GetComponent<FightCtrol>().The_fightCtrl = fightCtrl_6;
         fightCtrl_6.Init(6, 0);
-        if (SingleClass<GameInit>.Instance.InFightType == 1)
+        if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.DeleaGo)
         {
             fightCtrl_6.GoDeleaGo(1);
         }
-        else if (SingleClass<GameInit>.Instance.InFightType == 0)
+        else if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.OneGo)
         {
             fightCtrl_6.Go(1);
             fightCtrl_6.GoChange();
@@ -108,7 +108,7 @@ public class FightCtrl_10 : FightBase
     {
         yield return new WaitForSeconds(0.1f);
 
-        SingleClass<GameInit>.Instance.InFightType = 0;
+        SingleClass<GameInit>.Instance.InFightType = LorneLor.BlockPuzzel.InFightState.OneGo;
         Init();
         Go(0);
 

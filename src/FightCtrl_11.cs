@@ -30,7 +30,7 @@ public class FightCtrl_11 : FightBase
     {
         // GKType 1 makes the hosted controller route its score, end and spawn limit back to this
         // level.
-        SingleClass<GameInit>.Instance.GKType = 1;
+        SingleClass<GameInit>.Instance.GKType = (int)GkType.MGk;
         fightCtrl_5 = gameObject.AddComponent<FightCtrl_5>();      //修改7号，为了配合这个异类关卡
         fightCtrl_5.Score = Score;
         GameObject.Find("FightCtrl").GetComponent<FightCtrol>().The_fightCtrl = fightCtrl_5;
@@ -38,11 +38,11 @@ public class FightCtrl_11 : FightBase
 
 
 
-        if (SingleClass<GameInit>.Instance.InFightType == 0)
+        if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.OneGo)
         {
             fightCtrl_5.Go(1);
         }
-        else if (SingleClass<GameInit>.Instance.InFightType == 1)
+        else if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.DeleaGo)
         {
             fightCtrl_5.GoDeleaGo(1);
         }
@@ -109,7 +109,7 @@ public class FightCtrl_11 : FightBase
         yield return new WaitForSeconds(0.1f);
 
         // Forces an immediate start, since the rebuilt hosted controller needs no start-up delay.
-        SingleClass<GameInit>.Instance.InFightType = 0;
+        SingleClass<GameInit>.Instance.InFightType = LorneLor.BlockPuzzel.InFightState.OneGo;
         Init();
         Go(0);
 

@@ -76,7 +76,7 @@ public class FightCtrl_13 : FightBase
                 // These globals are set before AddComponent, presumably for the new component to
                 // read during its own setup.
                 SingleClass<GameInit>.Instance.GKtwoKuaiNumPerCen = 3;
-                SingleClass<GameInit>.Instance.GKType = 1;
+                SingleClass<GameInit>.Instance.GKType = (int)GkType.MGk;
                 this.fightCtrl_2 = this.gameObject.AddComponent<FightCtrl_2>();
                 this.fightCtrl_2.Score = this.Score;
                 // The scene's FightCtrl object routes input to whichever mode is current, so it is
@@ -103,11 +103,11 @@ public class FightCtrl_13 : FightBase
                 // The number of items FightCtrl_2 creates before the next switch equals the score
                 // gap, for one point per item.
                 this.fightCtrl_2.WillcreateTimes = this.NextChangeScore - this.Score;
-                if (SingleClass<GameInit>.Instance.InFightType == 0)
+                if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.OneGo)
                 {
                     this.fightCtrl_2.Go(1);
                 }
-                else if (SingleClass<GameInit>.Instance.InFightType == 1)
+                else if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.DeleaGo)
                 {
                     this.fightCtrl_2.GoDeleaGo(1);
                 }
@@ -134,7 +134,7 @@ public class FightCtrl_13 : FightBase
         {
             if (this.fightCtrl_3 == null)
             {
-                SingleClass<GameInit>.Instance.GKType = 1;
+                SingleClass<GameInit>.Instance.GKType = (int)GkType.MGk;
                 this.fightCtrl_3 = this.gameObject.AddComponent<FightCtrl_3>();
                 this.fightCtrl_3.Score = this.Score;
                 GameObject.Find("FightCtrl").GetComponent<FightCtrol>().The_fightCtrl = this.fightCtrl_3;
@@ -278,7 +278,7 @@ public class FightCtrl_13 : FightBase
         yield return new WaitForSeconds(0.1f);
         // InFightType is forced to 0, so after a full restart the first mode runs through Go(1)
         // and not GoDeleaGo.
-        SingleClass<GameInit>.Instance.InFightType = 0;
+        SingleClass<GameInit>.Instance.InFightType = LorneLor.BlockPuzzel.InFightState.OneGo;
         this.Init();
         this.Go();
     }

@@ -26,18 +26,18 @@ public class FightCtrl_14 : FightBase
 
     public override void Go(int type = 0)
     {
-        SingleClass<GameInit>.Instance.GKType = 1;
+        SingleClass<GameInit>.Instance.GKType = (int)GkType.MGk;
         // Each call adds another FightCtrl_6 component. Again clears the old one before calling
         // this again.
         this.fightCtrl_6 = this.gameObject.AddComponent<FightCtrl_6>();
         this.fightCtrl_6.Score = this.Score;
         GameObject.Find("FightCtrl").GetComponent<FightCtrol>().The_fightCtrl = this.fightCtrl_6;
         this.fightCtrl_6.Init(6, 0);
-        if (SingleClass<GameInit>.Instance.InFightType == 1)
+        if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.DeleaGo)
         {
             this.fightCtrl_6.GoDeleaGo(1);
         }
-        else if (SingleClass<GameInit>.Instance.InFightType == 0)
+        else if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.OneGo)
         {
             this.fightCtrl_6.Go(1);
             // GoChange is called only on the InFightType 0 path.
@@ -88,7 +88,7 @@ public class FightCtrl_14 : FightBase
     IEnumerator TheGo()
     {
         yield return new WaitForSeconds(0.1f);
-        SingleClass<GameInit>.Instance.InFightType = 0;
+        SingleClass<GameInit>.Instance.InFightType = LorneLor.BlockPuzzel.InFightState.OneGo;
         this.Init();
         this.Go();
     }

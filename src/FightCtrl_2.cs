@@ -25,11 +25,11 @@ public class FightCtrl_2 : FightBase
     protected override void OnStart()
     {
         Init();
-        if (SingleClass<GameInit>.Instance.InFightType == 0)
+        if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.OneGo)
         {
             Go();
         }
-        else if (SingleClass<GameInit>.Instance.InFightType == 1)
+        else if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.DeleaGo)
         {
             // InFightType 1 waits 2 s before blocks start, but DeleaGo sets isGo first, so taps
             // work during the wait.
@@ -133,13 +133,13 @@ public class FightCtrl_2 : FightBase
     {
         // GKType 1 means this level runs inside another level's FightCtrl, so losing is passed on
         // to that controller instead of ending here.
-        if (SingleClass<GameInit>.Instance.GKType == 0)
+        if (SingleClass<GameInit>.Instance.GKType == (int)GkType.NGk)
         {
             base.Over();
             TheOver();
             ShakeCamare(0);
         }
-        else if (SingleClass<GameInit>.Instance.GKType == 1)
+        else if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk)
         {
             isOver = true;
             GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl.Over();
@@ -362,7 +362,7 @@ public class FightCtrl_2 : FightBase
         Score++;
         SelfScore++;
         SclorLabel.text = Score.ToString();
-        if (SingleClass<GameInit>.Instance.GKType == 1)
+        if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk)
         {
             // Points are also added to the host level 7 or 13, which is then told to switch if it
             // has a switch pending.
@@ -419,11 +419,11 @@ public class FightCtrl_2 : FightBase
         // In GKType 1, Score is shared with the host level, so the brackets use this level's own
         // SelfScore.
         int ToShowScore = 0;
-        if (SingleClass<GameInit>.Instance.GKType == 0)
+        if (SingleClass<GameInit>.Instance.GKType == (int)GkType.NGk)
         {
             ToShowScore = Score;
         }
-        else if (SingleClass<GameInit>.Instance.GKType == 1)
+        else if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk)
         {
             ToShowScore = SelfScore;
         }
@@ -489,9 +489,9 @@ public class FightCtrl_2 : FightBase
     /// </summary>
     private void CreateKuai()
     {
-        if (SingleClass<GameInit>.Instance.GKType == 1)
+        if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk)
         {
-            if (SingleClass<GameInit>.Instance.GKType == 1)
+            if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk)
             {
                 // In GKType 1 the level makes only WillcreateTimes blocks; willCreateTimes_jishu
                 // counts them, and OnClearGameScene lowers it by clearCount so cleared blocks can

@@ -53,9 +53,9 @@ public class FightCtrl_3 : FightBase
 	{
 		Init ();
 		// InFightType 0 spawns the first pair at once, and 1 waits two seconds through DeleaGo.
-		if (SingleClass<GameInit>.Instance.InFightType == 0) {
+		if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.OneGo) {
 			Go ();
-		} else if (SingleClass<GameInit>.Instance.InFightType == 1) {
+		} else if (SingleClass<GameInit>.Instance.InFightType == LorneLor.BlockPuzzel.InFightState.DeleaGo) {
 			StartCoroutine (DeleaGo (0));
 		}
 
@@ -114,11 +114,11 @@ public class FightCtrl_3 : FightBase
 		
 		// GKType 0 ends this level directly. GKType 1 hands the ending to the FightCtrol's
 		// controller.
-		if (SingleClass<GameInit>.Instance.GKType == 0) {
+		if (SingleClass<GameInit>.Instance.GKType == (int)GkType.NGk) {
 			base.Over ();
 			TheOver ();
 			ShakeCamare ();
-		} else if (SingleClass<GameInit>.Instance.GKType == 1) {
+		} else if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk) {
 			isOver = true;
 			GameObject.Find ("FightCtrl").GetComponent<FightCtrol> ().fightCtrl.Over ();
 		} 
@@ -307,7 +307,7 @@ public class FightCtrl_3 : FightBase
 	{
 		// In this mode spawning stops once the counter reaches WillcreateTimes. OnClearGameScene
 		// lowers the counter so one more pair can spawn.
-		if (SingleClass<GameInit>.Instance.GKType == 1) {
+		if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk) {
 			if (willCreateTimes_jishu == WillcreateTimes)
 				return;
 			willCreateTimes_jishu++;
@@ -412,7 +412,7 @@ public class FightCtrl_3 : FightBase
 			// stays even while Score only changes this way.
 			Score += 2;
 
-			if (SingleClass<GameInit>.Instance.GKType == 1) {
+			if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk) {
 				if (SingleClass<GameInit>.Instance.NowGKid == 9) {
 					(GameObject.Find ("FightCtrl").GetComponent<FightCtrol> ().fightCtrl as FightCtrl_9).AddScore (2);
 					if ((GameObject.Find ("FightCtrl").GetComponent<FightCtrol> ().fightCtrl as FightCtrl_9).isWillChangeNowType) {

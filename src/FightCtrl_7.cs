@@ -78,7 +78,7 @@ public class FightCtrl_7 : FightBase
         {
             if (fightCtrl_1 == null)
             {
-                SingleClass<GameInit>.Instance.GKType = 1;
+                SingleClass<GameInit>.Instance.GKType = (int)GkType.MGk;
                 fightCtrl_1 = gameObject.AddComponent<FightCtrl_1>();
                 fightCtrl_1.Score = Score;
                 // The scene-wide FightCtrol is pointed at the active sub-controller so callers
@@ -135,7 +135,7 @@ public class FightCtrl_7 : FightBase
             {
                 // Set before AddComponent so the new FightCtrl_2 sees 3 from its first use.
                 SingleClass<GameInit>.Instance.GKtwoKuaiNumPerCen = 3;
-                SingleClass<GameInit>.Instance.GKType = 1;
+                SingleClass<GameInit>.Instance.GKType = (int)GkType.MGk;
                 fightCtrl_2 = gameObject.AddComponent<FightCtrl_2>();
                 fightCtrl_2.Score = Score;
                 GameObject.Find("FightCtrl").GetComponent<FightCtrol>().The_fightCtrl = fightCtrl_2;

@@ -21,7 +21,7 @@ public class FightCtrl_8 : FightBase
 
     public override void Go(int type = 0)
     {
-        SingleClass<GameInit>.Instance.GKType = 1;
+        SingleClass<GameInit>.Instance.GKType = (int)GkType.MGk;
         // A new FightCtrl_6 is added on every Go; Again destroys the previous one before calling
         // Go.
         fightCtrl_6 = gameObject.AddComponent<FightCtrl_6>();

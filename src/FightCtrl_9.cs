@@ -59,7 +59,7 @@ public class FightCtrl_9 : FightBase
         {
             if (fightCtrl_1 == null)
             {
-                SingleClass<GameInit>.Instance.GKType = 1;
+                SingleClass<GameInit>.Instance.GKType = (int)GkType.MGk;
                 fightCtrl_1 = gameObject.AddComponent<FightCtrl_1>();
                 fightCtrl_1.Score = Score;
                 GameObject.Find("FightCtrl").GetComponent<FightCtrol>().The_fightCtrl = fightCtrl_1;
@@ -114,7 +114,7 @@ public class FightCtrl_9 : FightBase
             if (fightCtrl_3 == null)
             {
                 SingleClass<GameInit>.Instance.GKtwoKuaiNumPerCen = 3;
-                SingleClass<GameInit>.Instance.GKType = 1;
+                SingleClass<GameInit>.Instance.GKType = (int)GkType.MGk;
                 fightCtrl_3 = gameObject.AddComponent<FightCtrl_3>();
                 fightCtrl_3.Score = Score;
                 GameObject.Find("FightCtrl").GetComponent<FightCtrol>().The_fightCtrl = fightCtrl_3;

@@ -250,8 +250,8 @@ public class LevelBlockItem : UIWindowBase {
     public void LevelBlockClick(int levelId)
     {
         SingleClass<GameInit>.Instance.NowGKid = FightBase.levelIDs[levelId];
-        SingleClass<GameInit>.Instance.GKType = 0;
-        SingleClass<GameInit>.Instance.InFightType = 0;
+        SingleClass<GameInit>.Instance.GKType = (int)GkType.NGk;
+        SingleClass<GameInit>.Instance.InFightType = LorneLor.BlockPuzzel.InFightState.OneGo;
 		if (SingleClass<GameInit>.Instance.NowGKid == 2) {
 			SingleClass<GameInit>.Instance.GKtwoKuaiNumPerCen = 3;
 		} else if (SingleClass<GameInit>.Instance.NowGKid == 20) {
@@ -344,7 +344,7 @@ public class LevelBlockItem : UIWindowBase {
 	{
 
 		GKDataManager.Instance.UpdateUnlock (LevelID,1);
-		SingleClass<GameInit>.Instance.InFightType = 1;
+		SingleClass<GameInit>.Instance.InFightType = LorneLor.BlockPuzzel.InFightState.DeleaGo;
 		m_gkBlock.SetActive(false);
 		Transform levelItemTran = UIRootHomeCtrlSelf.Instance.GKButtonList [(LevelID+1)] as Transform;
 		levelItemTran.GetComponent<LevelBlockItem>().InitData(LevelID+1);
