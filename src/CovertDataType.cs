@@ -1,6 +1,6 @@
 /*
- * The element types DrunkerFun.StringToArrayList can convert to. They are plain int constants
- * because callers pass both these names and bare numbers (0 for Num, 2 for Float).
+ * The element types DrunkerFun.StringToArrayList can convert to, as the plain int constants its
+ * type parameter takes.
  */
 
 public class CovertDataType

@@ -460,21 +460,21 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
 		//比如stick文件中，80，220，320，-1，-1---出现位置-->Background/Fight/CantainerCtrl/BaseContainer/OverContainerCenter/PanelStar/SprStar (1/2/3/4/5)/Label
 		string starScoreJson = SingleClass<ResourceMgr>.Instance.LoadJson(starScoreFileName);
 		TheStartScore = JsonUtility.FromJson<StartScore>(starScoreJson);
-		StarScore_1 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.stick,0).ToArray(typeof(int)) as int[]);
-		StarScore_2 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.brick,0).ToArray(typeof(int)) as int[]);
-		StarScore_3 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.highshort,0).ToArray(typeof(int)) as int[]);
-		StarScore_4 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.pencil1,0).ToArray(typeof(int)) as int[]);
-		StarScore_5 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.redhat,0).ToArray(typeof(int)) as int[]);
-		StarScore_6 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.upball,0).ToArray(typeof(int)) as int[]);
-		StarScore_7 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.stick_brick,0).ToArray(typeof(int)) as int[]);
-		StarScore_8 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.upwhite,0).ToArray(typeof(int)) as int[]);
-		StarScore_9 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.stick_highshort,0).ToArray(typeof(int)) as int[]);
-		StarScore_10 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.uptriangle,0).ToArray(typeof(int)) as int[]);
-		StarScore_11 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.greenhat,0).ToArray(typeof(int)) as int[]);
-		StarScore_12 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.upnumber,0).ToArray(typeof(int)) as int[]);
-		StarScore_13 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.brick_highshort,0).ToArray(typeof(int)) as int[]);
-		StarScore_14 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.upA,0).ToArray(typeof(int)) as int[]);
-		StarScore_15 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.pencil2,0).ToArray(typeof(int)) as int[]);
+		StarScore_1 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.stick,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_2 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.brick,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_3 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.highshort,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_4 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.pencil1,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_5 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.redhat,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_6 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.upball,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_7 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.stick_brick,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_8 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.upwhite,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_9 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.stick_highshort,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_10 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.uptriangle,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_11 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.greenhat,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_12 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.upnumber,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_13 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.brick_highshort,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_14 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.upA,CovertDataType.Num).ToArray(typeof(int)) as int[]);
+		StarScore_15 = (SingleClass<DrunkerFun>.Instance.StringToArrayList(TheStartScore.pencil2,CovertDataType.Num).ToArray(typeof(int)) as int[]);
 		// The add order fixes the LevelID mapping: stick is level 1, and pencil2 is level 15.
 		StarScore.Add(StarScore_1);
 		StarScore.Add(StarScore_2);
