@@ -35,10 +35,10 @@ public class FightCtrl_1 : FightBase
     /// scene stays idle while it is false.
     /// </summary>
     public bool isCurrModol = true;             //　判断是否是在当前关卡   因为游戏系统，fightbase的start一直会刷新，导致后弹出的场景会影响前边弹出的场景。
-    float t;                                    //　放大游戏镜头相关
-    float t1;                                   //　放大游戏镜头相关
-    float t2;                                   //　放大游戏镜头相关
-    float l;                                    //　放大游戏镜头相关
+    float scoreInterval;                                    //　放大游戏镜头相关
+    float lastScoreTime;                                   //　放大游戏镜头相关
+    float scoreTime;                                   //　放大游戏镜头相关
+    float zoomStep;                                    //　放大游戏镜头相关
   
 
     /// <summary>
@@ -113,9 +113,9 @@ public class FightCtrl_1 : FightBase
                 // AllMoveDownScore.
                 if (Score > SingleClass<GameInit>.Instance.AllMoveDownScore)
                 {
-                    // Both l and t must be positive because FarFightCamare divides by t; t stays
-                    // zero until two scoring pairs land above the threshold.
-                    if (l > 0 && t > 0)  //为了处理 过快产生异常的时候
+                    // Both zoomStep and scoreInterval must be positive because FarFightCamare divides by
+                    // scoreInterval; it stays zero until two scoring pairs land above the threshold.
+                    if (zoomStep > 0 && scoreInterval > 0)  //为了处理 过快产生异常的时候
                         FarFightCamare();
                 }
             }
@@ -417,20 +417,20 @@ public class FightCtrl_1 : FightBase
         if (isWhiteGunChangedPos && isBlackGunChangedPos)
         {
             isCanTouch = true;   //可以点击移动
-            // Above the shift threshold, t records seconds between scoring pairs; below it, l is
-            // set to the per-pair zoom step.
+            // Above the shift threshold, scoreInterval records seconds between scoring pairs; below it,
+            // zoomStep is set to the per-pair zoom step.
             if (Score > SingleClass<GameInit>.Instance.AllMoveDownScore)
             {
-                t2 = Time.time;
-                t = t2 - t1; //　单位是秒
-                t1 = t2;
+                scoreTime = Time.time;
+                scoreInterval = scoreTime - lastScoreTime; //　单位是秒
+                lastScoreTime = scoreTime;
             }
             else
             {
                 // The zoom range (CameraFarMax - 1) * mainCamareSize is spread over the pairs left
                 // before 200; with size 5, max 1.5, threshold 20 and GKNum 0 that is 2.5 / 90.
-                l = (SingleClass<GameInit>.Instance.CameraFarMax * mainCamareSize - mainCamareSize) / ((200 - SingleClass<GameInit>.Instance.AllMoveDownScore - SingleClass<GameInit>.Instance.GKNum) / 2);
-                t1 = Time.time;
+                zoomStep = (SingleClass<GameInit>.Instance.CameraFarMax * mainCamareSize - mainCamareSize) / ((200 - SingleClass<GameInit>.Instance.AllMoveDownScore - SingleClass<GameInit>.Instance.GKNum) / 2);
+                lastScoreTime = Time.time;
             }
 
             Score += 2;
@@ -645,9 +645,9 @@ public class FightCtrl_1 : FightBase
     {
         if (FightCamera.GetComponent<Camera>().orthographicSize < Camera.main.orthographicSize * SingleClass<GameInit>.Instance.CameraFarMax)
         {
-            // Adds l spread over the number of 0.02 s physics steps in the last interval t, so
-            // each pair's zoom step finishes by about when the next pair lands.
-            FightCamera.GetComponent<Camera>().orthographicSize += (l / (t / 0.02f));
+            // Adds zoomStep spread over the number of 0.02 s physics steps in the last scoreInterval,
+            // so each pair's zoom step finishes by about when the next pair lands.
+            FightCamera.GetComponent<Camera>().orthographicSize += (zoomStep / (scoreInterval / 0.02f));
         }
     }
 }

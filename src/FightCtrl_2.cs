@@ -17,10 +17,10 @@ public class FightCtrl_2 : FightBase
     public int WillcreateTimes = 0;
     public int willCreateTimes_jishu = 0;
     private int SelfScore=0;
-    private float t = 0;
-    private float t1 = 0;
-    private float t2 = 0;
-    private float l = 0;
+    private float scoreInterval = 0;
+    private float lastScoreTime = 0;
+    private float scoreTime = 0;
+    private float zoomStep = 0;
     private int nextVoice = 1;
     protected override void OnStart()
     {
@@ -71,9 +71,9 @@ public class FightCtrl_2 : FightBase
             {
                 if (Score > SingleClass<GameInit>.Instance.AllMoveDownScore)
                 {
-                    // t and l stay zero until Addscore has run on both sides of AllMoveDownScore;
-                    // this guard keeps FarFightCamare from dividing by a zero t.
-                    if (t > 0 && l > 0)
+                    // scoreInterval and zoomStep stay zero until Addscore has run on both sides of
+                    // AllMoveDownScore; this guard keeps FarFightCamare from dividing by a zero scoreInterval.
+                    if (scoreInterval > 0 && zoomStep > 0)
                         FarFightCamare();
                 }
             }
@@ -389,12 +389,12 @@ public class FightCtrl_2 : FightBase
         {
             if (Score % SingleClass<GameInit>.Instance.GKtwoKuaiNumPerCen == 0)
             {
-                // t is the time taken by the last full row (GKtwoKuaiNumPerCen points); t1 is
-                // first set on the last score at or below AllMoveDownScore, so the first measured
+                // scoreInterval is the time taken by the last full row (GKtwoKuaiNumPerCen points);
+                // lastScoreTime is first set on the last score at or below AllMoveDownScore, so the first measured
                 // row starts there.
-                t2 = Time.time;
-                t = t2 - t1;
-                t1 = t2;
+                scoreTime = Time.time;
+                scoreInterval = scoreTime - lastScoreTime;
+                lastScoreTime = scoreTime;
                 CheckRenPosY();
 
             }
@@ -407,8 +407,8 @@ public class FightCtrl_2 : FightBase
             // CameraFarMax 1.6, AllMoveDownScore 50, GKTwoKuaiNum 6: (8-5)/((200-50-6)/3) = 3/48 =
             // 0.0625 per row. The divisor is integer division, so it is zero once
             // AllMoveDownScore+GKTwoKuaiNum exceeds 197.
-            l = (mainCamareSize * SingleClass<GameInit>.Instance.CameraFarMax - mainCamareSize) / ((200 - SingleClass<GameInit>.Instance.AllMoveDownScore - SingleClass<GameInit>.Instance.GKTwoKuaiNum) / 3);// camare.ortho当前变化量是l/（目标t/0.02）
-            t1 = Time.time;
+            zoomStep = (mainCamareSize * SingleClass<GameInit>.Instance.CameraFarMax - mainCamareSize) / ((200 - SingleClass<GameInit>.Instance.AllMoveDownScore - SingleClass<GameInit>.Instance.GKTwoKuaiNum) / 3);// camare.ortho当前变化量是zoomStep/（目标scoreInterval/0.02）
+            lastScoreTime = Time.time;
         }
     }
     /// <summary>
@@ -630,10 +630,10 @@ public class FightCtrl_2 : FightBase
     {
         if (FightCamera.GetComponent<Camera>().orthographicSize < Camera.main.orthographicSize * SingleClass<GameInit>.Instance.CameraFarMax)
         {
-            // Spreads one row's worth of zoom l over the physics steps in the last row's duration
-            // t, assuming a 0.02 s fixed step: t = 1.0 s gives 50 steps of l/50 each, so the full
-            // l is reached by the time the next row lands.
-            FightCamera.GetComponent<Camera>().orthographicSize = FightCamera.GetComponent<Camera>().orthographicSize + l / (t / 0.02f);
+            // Spreads one row's zoomStep over the physics steps in the last row's scoreInterval,
+            // assuming a 0.02 s fixed step: 1.0 s gives 50 steps of zoomStep/50 each, so the full
+            // zoomStep is reached by the time the next row lands.
+            FightCamera.GetComponent<Camera>().orthographicSize = FightCamera.GetComponent<Camera>().orthographicSize + zoomStep / (scoreInterval / 0.02f);
         }
     }
 }

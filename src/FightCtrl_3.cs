@@ -42,10 +42,10 @@ public class FightCtrl_3 : FightBase
 	public int WillcreateTimes;
 	public int willCreateTimes_jishu;
 
-	private float t;
-	private float t1;
-	private float t2;
-	private float l;
+	private float scoreInterval;
+	private float lastScoreTime;
+	private float scoreTime;
+	private float zoomStep;
 
 
 
@@ -90,9 +90,10 @@ public class FightCtrl_3 : FightBase
 	{
 		
 		if (isCurrModol) {
-			// Zooming waits until l and t have both been set by AddScore. Otherwise t is zero and
-			// the division in FarFightCamare would give an infinite step.
-			if (Score > SingleClass<GameInit>.Instance.AllMoveDownScore && l > 0 && t > 0) {
+			// Zooming waits until zoomStep and scoreInterval have both been set by AddScore.
+			// Otherwise scoreInterval is zero and the division in FarFightCamare would give an
+			// infinite step.
+			if (Score > SingleClass<GameInit>.Instance.AllMoveDownScore && zoomStep > 0 && scoreInterval > 0) {
 				FarFightCamare ();
 			}
 		}
@@ -390,21 +391,21 @@ public class FightCtrl_3 : FightBase
 		// cleared below, so each pair counts once.
 		if (isWhiteGunChangedPos && isBlackGunChangedPos) {
 			if (Score > SingleClass<GameInit>.Instance.AllMoveDownScore) {
-				// Past the scroll score, t becomes the seconds between the last two scored pairs.
-				// FarFightCamare spreads l across that interval.
-				t2 = Time.time;
+				// Past the scroll score, scoreInterval becomes the seconds between the last two scored
+				// pairs. FarFightCamare spreads zoomStep across that interval.
+				scoreTime = Time.time;
 
-				t = t2 - t1;
-				t1 = t2;
+				scoreInterval = scoreTime - lastScoreTime;
+				lastScoreTime = scoreTime;
 			}
 			else {
 				// Zoom step per bar pair once scrolling starts: the zoom range divided by the
 				// pairs left before a score of 200. For example, with size 5, CameraFarMax 1.5,
-				// AllMoveDownScore 40 and GKthreeGunNum 10, l = 2.5 / ((160 - 5) / 2) = 2.5 / 77,
+				// AllMoveDownScore 40 and GKthreeGunNum 10, zoomStep = 2.5 / ((160 - 5) / 2) = 2.5 / 77,
 				// since both divisions are integer.
-				l = (mainCamareSize * SingleClass<GameInit>.Instance.CameraFarMax - mainCamareSize) /
+				zoomStep = (mainCamareSize * SingleClass<GameInit>.Instance.CameraFarMax - mainCamareSize) /
 				(((200 - SingleClass<GameInit>.Instance.AllMoveDownScore) - SingleClass<GameInit>.Instance.GKthreeGunNum / 2) / 2);
-				t1 = Time.time;
+				lastScoreTime = Time.time;
 
 			}
 
@@ -480,10 +481,10 @@ public class FightCtrl_3 : FightBase
 	private void FarFightCamare ()
 	{
 		if (FightCamera.GetComponent<Camera> ().orthographicSize < Camera.main.orthographicSize * SingleClass<GameInit>.Instance.CameraFarMax) {
-			// t / 0.02 is the number of fixed steps in one pair interval at the default 0.02 s
-			// fixed timestep. Each step adds an equal share, so one interval grows the size by
-			// about l.
-			FightCamera.GetComponent<Camera> ().orthographicSize = FightCamera.GetComponent<Camera> ().orthographicSize + l / (t / 0.02f);
+			// scoreInterval / 0.02 is the number of fixed steps in one pair interval at the default
+			// 0.02 s fixed timestep. Each step adds an equal share, so one interval grows the size by
+			// about zoomStep.
+			FightCamera.GetComponent<Camera> ().orthographicSize = FightCamera.GetComponent<Camera> ().orthographicSize + zoomStep / (scoreInterval / 0.02f);
 		}
 	}
 }
