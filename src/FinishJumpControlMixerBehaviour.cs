@@ -39,15 +39,15 @@ public class FinishJumpControlMixerBehaviour : PlayableBehaviour
             if (inputWeight > 0.0f)
             {
                 ScriptPlayable<FinishJumpControlBehaviour> inputPlayable = (ScriptPlayable<FinishJumpControlBehaviour>)playable.GetInput(i);
-                FinishJumpControlBehaviour _asset = inputPlayable.GetBehaviour();
-                Debug.LogError("delta: " + (clipsTimeInfo[_asset.jumpInfo.current].end - director.time));
+                FinishJumpControlBehaviour behaviour = inputPlayable.GetBehaviour();
+                Debug.LogError("delta: " + (clipsTimeInfo[behaviour.jumpInfo.current].end - director.time));
                 // Example: the current clip ends at 5.0 and the time is 4.98, so the delta is 0.02
                 // and the jump happens. A negative delta, with the time past the end, also passes.
-                if (clipsTimeInfo[_asset.jumpInfo.current].end - director.time < 0.03 && !string.IsNullOrEmpty(_asset.jumpInfo.next))
+                if (clipsTimeInfo[behaviour.jumpInfo.current].end - director.time < 0.03 && !string.IsNullOrEmpty(behaviour.jumpInfo.next))
                 {
                     // next must equal the current name of some clip on this track, or the lookup
                     // throws KeyNotFoundException.
-                    var goTime = clipsTimeInfo[_asset.jumpInfo.next].start;
+                    var goTime = clipsTimeInfo[behaviour.jumpInfo.next].start;
                     // jump to next
                     (playable.GetGraph().GetResolver() as PlayableDirector).time = goTime;
                 }

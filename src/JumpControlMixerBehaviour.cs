@@ -34,18 +34,18 @@ public class JumpControlMixerBehaviour : PlayableBehaviour
             if (inputWeight > 0.0f)
             {
                 ScriptPlayable<JumpControlBehaviour> inputPlayable = (ScriptPlayable<JumpControlBehaviour>)playable.GetInput(i);
-                JumpControlBehaviour _asset = inputPlayable.GetBehaviour();
+                JumpControlBehaviour behaviour = inputPlayable.GetBehaviour();
 
-                if (_asset.type == JumpControlBehaviour.Type.JumpToPoint)
+                if (behaviour.type == JumpControlBehaviour.Type.JumpToPoint)
                 {
                     // The key equals jumpTo, as set by the asset. Example: a clip with jumpTo
                     // "Loop" jumps when the control's "Loop" condition is true. Nothing here
                     // clears the condition, so the jump repeats on every frame the clip is active.
-                    if (jumpControl.GetCondition(_asset.condition.conditionKey))
+                    if (jumpControl.GetCondition(behaviour.condition.conditionKey))
                     {
                         // jumpTo must be named by some Points clip, or the lookup throws
                         // KeyNotFoundException.
-                        var goTime = markerClips[_asset.jumpTo];
+                        var goTime = markerClips[behaviour.jumpTo];
 
                         // jump to next
                         (playable.GetGraph().GetResolver() as PlayableDirector).time = goTime;

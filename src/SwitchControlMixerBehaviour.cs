@@ -40,20 +40,20 @@ public class SwitchControlMixerBehaviour : PlayableBehaviour
             if (inputWeight > 0.0f)
             {
                 ScriptPlayable<SwitchControlBehaviour> inputPlayable = (ScriptPlayable<SwitchControlBehaviour>)playable.GetInput(i);
-                SwitchControlBehaviour condition = inputPlayable.GetBehaviour();
+                SwitchControlBehaviour behaviour = inputPlayable.GetBehaviour();
 
                 // The comparison is exact equality. Normal playback rarely lands on the end value,
                 // but the jump below sets the time to exactly that value.
-                if (director.time == markerClips[condition.condition.conditionKey])
+                if (director.time == markerClips[behaviour.condition.conditionKey])
                 {
-                    sc.InvokeCallback(condition.condition.conditionKey);
+                    sc.InvokeCallback(behaviour.condition.conditionKey);
                 }
 
                 // Example: a clip spans 3.0 to 6.0 and its key "Intro" is off. At time 3.2 the
                 // director is moved to 6.0.
-                if (!sc.GetSwitch(condition.condition.conditionKey))
+                if (!sc.GetSwitch(behaviour.condition.conditionKey))
                 {
-                    var goTime = markerClips[condition.condition.conditionKey];
+                    var goTime = markerClips[behaviour.condition.conditionKey];
 
                     // jump to end
                     director.time = goTime;
