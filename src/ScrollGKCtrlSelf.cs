@@ -135,7 +135,7 @@ public partial class ScrollGKCtrlSelf : UIWindowBase
 
     private void ScaleButton(int whichButton)
     {
-        Transform button = GKButtonTransform[whichButton] as Transform;;
+        Transform button = GKButtonTransform[whichButton] as Transform;
         TweenScale mTweenScale = button.gameObject.AddComponent<TweenScale>();
         EventDelegate.Add(mTweenScale.onFinished, new EventDelegate.Callback(ScaleOnFinished));
         mTweenScale.from = button.localScale;
