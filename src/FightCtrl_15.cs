@@ -172,25 +172,25 @@ public class FightCtrl_15 : FightBase
 
 
 
-                var GunBlack = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, theGunStr, "GK" + gkid.ToString());
-                GunBlack.GetComponent<GKtenfiveGunMgr>().GunState = 1;
-                GunBlack.GetComponent<GKtenfiveGunMgr>().isMove = false;
-                GunBlack.GetComponent<GKtenfiveGunMgr>().isMoveSelf = false;
-                GunBlack.GetComponent<BoxCollider2D>().isTrigger = false;
+                var gun = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, theGunStr, "GK" + gkid.ToString());
+                gun.GetComponent<GKtenfiveGunMgr>().GunState = 1;
+                gun.GetComponent<GKtenfiveGunMgr>().isMove = false;
+                gun.GetComponent<GKtenfiveGunMgr>().isMoveSelf = false;
+                gun.GetComponent<BoxCollider2D>().isTrigger = false;
                 // The Rigidbody2D is removed so these stacked guns stay where they are placed and
                 // are not moved by physics.
-                Destroy(GunBlack.GetComponent<Rigidbody2D>());
-                GunBlack.transform.parent = ParentTransform;
+                Destroy(gun.GetComponent<Rigidbody2D>());
+                gun.transform.parent = ParentTransform;
 
-                GunH = GunBlack.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
-                GunW = GunBlack.GetComponent<SpriteRenderer>().sprite.bounds.size.x;
+                GunH = gun.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
+                GunW = gun.GetComponent<SpriteRenderer>().sprite.bounds.size.x;
 
                 if (j == 0)
                 {
                     theStartX = SingleClass<GameInit>.Instance.GKfourGunChaZhi - GunW * 0.5f;
                     if (theGunStr == "GunWhite")
                     {
-                        GunBlack.transform.localScale = new Vector3(-1f, 1f, 1f);
+                        gun.transform.localScale = new Vector3(-1f, 1f, 1f);
                     }
                 }
                 else if (j == 1)
@@ -198,14 +198,14 @@ public class FightCtrl_15 : FightBase
                     theStartX = GunW * 0.5f - SingleClass<GameInit>.Instance.GKfourGunChaZhi;
                     if (theGunStr == "GunBlack")
                     {
-                        GunBlack.transform.localScale = new Vector3(-1f, 1f, 1f);
+                        gun.transform.localScale = new Vector3(-1f, 1f, 1f);
                     }
                 }
 
 
                 // Rows are stacked from y=0. For example, with GunH 2, row 0 is centred at 1 and
                 // row 1 at 3.
-                GunBlack.transform.localPosition = new Vector3(theStartX, GunH * 0.5f + i * GunH, 0);
+                gun.transform.localPosition = new Vector3(theStartX, GunH * 0.5f + i * GunH, 0);
             }
         }
 
@@ -256,31 +256,31 @@ public class FightCtrl_15 : FightBase
         WhiteGun.GetComponent<GKtenfiveGunMgr>().isMoveSelf = false;
         BlackGun.GetComponent<GKtenfiveGunMgr>().isMoveSelf = false;
 
-        var tempX = 0f;
-        var tempX2 = 0f;
+        var whiteGunX = 0f;
+        var blackGunX = 0f;
 
         // Random.Range(0, 2) returns 0 or 1, which picks the side for the white gun.
-        var tempb = UnityEngine.Random.Range(0, 2);
-        if (tempb == 0)
+        var whiteSide = UnityEngine.Random.Range(0, 2);
+        if (whiteSide == 0)
         {
             WhiteGun.GetComponent<GKtenfiveGunMgr>().GunPostionType = PostionType.Left;
             BlackGun.GetComponent<GKtenfiveGunMgr>().GunPostionType = PostionType.Right;
-            tempX = LeftGunX;
-            tempX2 = RightGunX;
+            whiteGunX = LeftGunX;
+            blackGunX = RightGunX;
             WhiteGun.transform.localScale = new Vector3(-1f, 1f, 1f);
             BlackGun.transform.localScale = new Vector3(-1f, 1f, 1f);
         }
-        else if (tempb == 1)
+        else if (whiteSide == 1)
         {
             WhiteGun.GetComponent<GKtenfiveGunMgr>().GunPostionType = PostionType.Right;
             BlackGun.GetComponent<GKtenfiveGunMgr>().GunPostionType = PostionType.Left;
-            tempX = RightGunX;
-            tempX2 = LeftGunX;
+            whiteGunX = RightGunX;
+            blackGunX = LeftGunX;
         }
 
-        WhiteGun.transform.localPosition = new Vector3(tempX,
+        WhiteGun.transform.localPosition = new Vector3(whiteGunX,
             UnityEngine.Random.Range(SingleClass<GameInit>.Instance.GKfourWhiteGunHmin, SingleClass<GameInit>.Instance.GKfourWhiteGunHmax));
-        BlackGun.transform.localPosition = new Vector3(tempX2, 0);
+        BlackGun.transform.localPosition = new Vector3(blackGunX, 0);
 
         WhiteRen.transform.Find("RenWhite").GetComponent<Animator>().SetBool("ToNomal", true);
         BlackRen.transform.Find("RenBlack").GetComponent<Animator>().SetBool("ToNomal", true);
