@@ -37,11 +37,11 @@ public class FightCtrl_6 : FightBase {
         };
         // Colour bag of remaining big-ball colours; drawn from without replacement and refilled
         // when empty.
-        List<int> a = new List<int> ();
-        a.Add (0);
-        a.Add (1);
-        a.Add (2);
-        CreatedColor = a;
+        List<int> colors = new List<int> ();
+        colors.Add (0);
+        colors.Add (1);
+        colors.Add (2);
+        CreatedColor = colors;
     }
 
     public int BallDownSpeed { get; private set; }
@@ -321,19 +321,19 @@ public class FightCtrl_6 : FightBase {
         }
 
         //三个球的ColorType 和图片是对应的
-        string a = "SmallBall" + type;
+        string prefabName = "SmallBall" + type;
         if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk) {
             if (SingleClass<GameInit>.Instance.NowGKid == 8) {
-                a += 1;
+                prefabName += 1;
             } else if (SingleClass<GameInit>.Instance.NowGKid == 10) {
-                a += 2;
+                prefabName += 2;
             } else if (SingleClass<GameInit>.Instance.NowGKid == 12) {
-                a += 3;
+                prefabName += 3;
             } else if (SingleClass<GameInit>.Instance.NowGKid == 14) {
-                a += 4;
+                prefabName += 4;
             }
         }
-        SmallBall = SingleClass<ResourceMgr>.Instance.LoadResource (ResourseType.NoUI, a,"GK"+this.gkid) ;
+        SmallBall = SingleClass<ResourceMgr>.Instance.LoadResource (ResourseType.NoUI, prefabName,"GK"+this.gkid) ;
         SmallBall.GetComponent<GKsixSmallBallMgr>().SmallBallColor = type;
         SmallBall.GetComponent<GKsixSmallBallMgr>().SmallBallState = (int)SmallState.StopPatch;
         SmallBall.transform.position = WhiteRen.transform.Find ("BallPos").position;
@@ -355,36 +355,36 @@ public class FightCtrl_6 : FightBase {
                 }
             }
         }
-        int a = Random.Range (0, CreatedColor.Count);
-        int b = CreatedColor [a];
+        int index = Random.Range (0, CreatedColor.Count);
+        int color = CreatedColor [index];
         // Avoids repeating the previous colour by removing it and redrawing; with one colour left
         // in the bag this would draw from an empty list.
-        if ((int)oldColor == b) {
-            CreatedColor.RemoveAt (a);
-            a = Random.Range (0, CreatedColor.Count);
-            b = CreatedColor [a];
+        if ((int)oldColor == color) {
+            CreatedColor.RemoveAt (index);
+            index = Random.Range (0, CreatedColor.Count);
+            color = CreatedColor [index];
         }
-        oldColor = (BallColorType)b;
+        oldColor = (BallColorType)color;
         
-        CreatedColor.RemoveAt (a);
-        CreateBigBall ((BallColorType)b);
+        CreatedColor.RemoveAt (index);
+        CreateBigBall ((BallColorType)color);
     }
 
     void CreateBigBall(BallColorType type) {
         //三个球的ColorType 和图片是对应的
-        string a = "BigBall" + type;
+        string prefabName = "BigBall" + type;
         if (SingleClass<GameInit>.Instance.GKType == (int)GkType.MGk) {
             if (SingleClass<GameInit>.Instance.NowGKid == 8) {
-                a += 1;
+                prefabName += 1;
             } else if (SingleClass<GameInit>.Instance.NowGKid == 10) {
-                a += 2;
+                prefabName += 2;
             } else if (SingleClass<GameInit>.Instance.NowGKid == 12) {
-                a += 3;
+                prefabName += 3;
             } else if (SingleClass<GameInit>.Instance.NowGKid == 14) {
-                a += 4;
+                prefabName += 4;
             }
         }
-        GameObject BigBall = SingleClass<ResourceMgr>.Instance.LoadResource (ResourseType.NoUI, a,"GK"+this.gkid);
+        GameObject BigBall = SingleClass<ResourceMgr>.Instance.LoadResource (ResourseType.NoUI, prefabName,"GK"+this.gkid);
         BigBall.GetComponent<GksixBallMgr>().BallColor = type;
         BigBall.transform.parent = ParentTransform;
         // Big balls start at the top edge at half scale.
