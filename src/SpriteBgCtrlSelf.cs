@@ -139,10 +139,10 @@ public class SpriteBgCtrlSelf : MonoBehaviour
         for (int i = 0; i < DiceList.Count; i++)
         {
             // The shuffled DiceList is never used for placement; each item i goes into strip i.
-            int b = UnityEngine.Random.Range(0, OmlList.Count - 1);
-            int a = DiceList[i];
+            int slot = UnityEngine.Random.Range(0, OmlList.Count - 1);
+            int dice = DiceList[i];
             DiceList.RemoveAt(i);
-            DiceList.Insert(b, a);
+            DiceList.Insert(slot, dice);
         }
         // Themes 5 and 6 place decorations along the bottom edge and move them to the right; other
         // themes scatter them and let them fall.
