@@ -150,14 +150,14 @@ public class FightCtrl_2 : FightBase
     /// </summary>
     public void TheOver()
     {
-        GameObject[] obj = GameObject.FindGameObjectsWithTag("Zhuan");
-        for (int i = 0; i < obj.Length; i++)
+        GameObject[] blocks = GameObject.FindGameObjectsWithTag("Zhuan");
+        for (int i = 0; i < blocks.Length; i++)
         {
-            if (obj[i].GetComponent<GKtwoKuaiMgr>().KuaiState == 0)
+            if (blocks[i].GetComponent<GKtwoKuaiMgr>().KuaiState == 0)
             {
                 // Sleep freezes the falling blocks where they are, so a continue can pick up from
                 // the same layout.
-                obj[i].GetComponent<Rigidbody2D>().Sleep();
+                blocks[i].GetComponent<Rigidbody2D>().Sleep();
             }
         }
         CancelInvoke("CreateKuai");
@@ -182,12 +182,12 @@ public class FightCtrl_2 : FightBase
         {
             // Only falling blocks (state 0) are destroyed before Init rebuilds the platform and
             // characters.
-            GameObject[] obj = GameObject.FindGameObjectsWithTag("Zhuan");
-            for (int i = 0; i < obj.Length; i++)
+            GameObject[] blocks = GameObject.FindGameObjectsWithTag("Zhuan");
+            for (int i = 0; i < blocks.Length; i++)
             {
-                if (obj[i].GetComponent<GKtwoKuaiMgr>().KuaiState == 0)
+                if (blocks[i].GetComponent<GKtwoKuaiMgr>().KuaiState == 0)
                 {
-                    Destroy(obj[i]);
+                    Destroy(blocks[i]);
                 }
             }
             Init();
@@ -206,41 +206,41 @@ public class FightCtrl_2 : FightBase
     {
         if (a_initData)
         {
-            GameObject[] obj = GameObject.FindGameObjectsWithTag("Zhuan");
-            for (int i = 0; i < obj.Length; i++)
+            GameObject[] blocks = GameObject.FindGameObjectsWithTag("Zhuan");
+            for (int i = 0; i < blocks.Length; i++)
             {
-                Destroy(obj[i]);
+                Destroy(blocks[i]);
             }
         }
         else
         {
-            GameObject[] obj = GameObject.FindGameObjectsWithTag("Zhuan");
-            for (int i = 0; i < obj.Length; i++)
+            GameObject[] blocks = GameObject.FindGameObjectsWithTag("Zhuan");
+            for (int i = 0; i < blocks.Length; i++)
             {
                 // On continue, falling blocks resume. A block in state 3 brings a dead character
                 // back to life on top of itself and is set back to falling.
-                if (obj[i].GetComponent<GKtwoKuaiMgr>().KuaiState == 0)
+                if (blocks[i].GetComponent<GKtwoKuaiMgr>().KuaiState == 0)
                 {
-                    obj[i].GetComponent<GKtwoKuaiMgr>().IsContinue = true;
+                    blocks[i].GetComponent<GKtwoKuaiMgr>().IsContinue = true;
                 }
-                else if (obj[i].GetComponent<GKtwoKuaiMgr>().KuaiState == 3)
+                else if (blocks[i].GetComponent<GKtwoKuaiMgr>().KuaiState == 3)
                 {
                     // Both characters are checked against the same block, so both can come back to
                     // life on it.
                     if (WhiteRen.GetComponent<GKtwoRenMgr>().fsmMgr.mNorStateEnum.Equals(RenAnimationState.Dead))
                     {
                         WhiteRen.GetComponent<GKtwoRenMgr>().fsmMgr.ChangeState(RenAnimationState.Nomal);
-                        WhiteRen.transform.position = new Vector3(obj[i].transform.position.x, obj[i].transform.position.y + KuaiH / 2);
-                        obj[i].GetComponent<GKtwoKuaiMgr>().IsContinue = true;
+                        WhiteRen.transform.position = new Vector3(blocks[i].transform.position.x, blocks[i].transform.position.y + KuaiH / 2);
+                        blocks[i].GetComponent<GKtwoKuaiMgr>().IsContinue = true;
                     }
                     if (BlackRen.GetComponent<GKtwoRenMgr>().fsmMgr.mNorStateEnum.Equals(RenAnimationState.Dead))
                     {
                         BlackRen.GetComponent<GKtwoRenMgr>().fsmMgr.ChangeState(RenAnimationState.Nomal);
-                        BlackRen.transform.position = new Vector3(obj[i].transform.position.x, obj[i].transform.position.y + KuaiH / 2);
-                        obj[i].GetComponent<GKtwoKuaiMgr>().IsContinue = true;
+                        BlackRen.transform.position = new Vector3(blocks[i].transform.position.x, blocks[i].transform.position.y + KuaiH / 2);
+                        blocks[i].GetComponent<GKtwoKuaiMgr>().IsContinue = true;
                     }
                     ChangeRenDirection();//重生的角色移动
-                    obj[i].GetComponent<GKtwoKuaiMgr>().KuaiState = 0;
+                    blocks[i].GetComponent<GKtwoKuaiMgr>().KuaiState = 0;
                 }
             }
             isOver = false;
@@ -289,14 +289,14 @@ public class FightCtrl_2 : FightBase
         {
             int KuaiType = Random.Range(1, 6);
             string KuaiName = "Zhuan" + KuaiType.ToString();
-            GameObject obj = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, KuaiName, "GK" + gkid);
+            GameObject block = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, KuaiName, "GK" + gkid);
             // The starting platform has no Rigidbody2D, so it stays fixed; KuaiState 1 keeps it
             // out of the state-0 loops in TheOver, Again and TheAgain.
-            Destroy(obj.GetComponent<Rigidbody2D>());
-            obj.GetComponent<GKtwoKuaiMgr>().KuaiState = 1;
-            obj.transform.parent = ParentTransform;
-            KuaiH = obj.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
-            KuaiW = obj.GetComponent<SpriteRenderer>().sprite.bounds.size.x;
+            Destroy(block.GetComponent<Rigidbody2D>());
+            block.GetComponent<GKtwoKuaiMgr>().KuaiState = 1;
+            block.transform.parent = ParentTransform;
+            KuaiH = block.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
+            KuaiW = block.GetComponent<SpriteRenderer>().sprite.bounds.size.x;
             float posx = 0;
             float posy = 0;
             switch (i % SingleClass<GameInit>.Instance.GKtwoKuaiNumPerCen)
@@ -317,7 +317,7 @@ public class FightCtrl_2 : FightBase
             // row 0, i = 3..5 on row 1, and so on. Only remainders 0 to 2 get a lane, so any
             // further remainder stays at x = 0.
             posy = KuaiH / 2 + i / SingleClass<GameInit>.Instance.GKtwoKuaiNumPerCen * KuaiH;
-            obj.transform.localPosition = new Vector3(posx, posy);
+            block.transform.localPosition = new Vector3(posx, posy);
         }
     }
     /// <summary>
