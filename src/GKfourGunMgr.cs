@@ -52,10 +52,10 @@ public class GKfourGunMgr : MonoBehaviour
         {
             // Progress is elapsed time multiplied by speed. With an initial speed of 12, the move
             // finishes in about 1/12 s. With type 1, at speed 10, it takes 0.1 s.
-            float t = (Time.time - startMoveTime) * GunSpeed;
-            transform.localPosition = Vector3.Lerp(StartPos, ToPos, Mathf.Clamp(t, 0, 1));
-            // The exact comparison holds because Clamp returns exactly 1 once t is 1 or more.
-            if(Mathf.Clamp(t, 0, 1) == 1)
+            float progress = (Time.time - startMoveTime) * GunSpeed;
+            transform.localPosition = Vector3.Lerp(StartPos, ToPos, Mathf.Clamp(progress, 0, 1));
+            // The exact comparison holds because Clamp returns exactly 1 once progress is 1 or more.
+            if(Mathf.Clamp(progress, 0, 1) == 1)
             {
                 isMove = false;
                 if(MoveType == 1)
