@@ -234,23 +234,23 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
 			// shown.
 			if (fightCtrl.OldUserScore <= currentScore)
 			{
-				var tempValue = StarScore[SingleClass<GameInit>.Instance.LevelID - 1][currentNumStar] - currentScore;
-				NextStarLabel.text = string.Format(GUIUtils.GetTermTranslation("OVER_NEXTSTARSCORE"), tempValue.ToString());
+				var pointsToNextStar = StarScore[SingleClass<GameInit>.Instance.LevelID - 1][currentNumStar] - currentScore;
+				NextStarLabel.text = string.Format(GUIUtils.GetTermTranslation("OVER_NEXTSTARSCORE"), pointsToNextStar.ToString());
 			}
 			else
 			{
-				var tempValue = StarScore[SingleClass<GameInit>.Instance.LevelID - 1][currentNumStar] - currentScore;
-				var arg2 = fightCtrl.OldUserScore - currentScore;
+				var pointsToNextStar = StarScore[SingleClass<GameInit>.Instance.LevelID - 1][currentNumStar] - currentScore;
+				var pointsToBest = fightCtrl.OldUserScore - currentScore;
 				// When the old best is closer than the next star, the gap to the old best is shown
 				// instead. Example: next star needs 30 more, old best is 10 higher, so it shows
 				// 10.
-				if (tempValue - arg2 > 0)
+				if (pointsToNextStar - pointsToBest > 0)
 				{
-					NextStarLabel.text = string.Format(GUIUtils.GetTermTranslation("OVER_NEWSCORE"), arg2.ToString());
+					NextStarLabel.text = string.Format(GUIUtils.GetTermTranslation("OVER_NEWSCORE"), pointsToBest.ToString());
 				}
 				else
 				{
-					NextStarLabel.text = string.Format(GUIUtils.GetTermTranslation("OVER_NEXTSTARSCORE"), tempValue.ToString());
+					NextStarLabel.text = string.Format(GUIUtils.GetTermTranslation("OVER_NEXTSTARSCORE"), pointsToNextStar.ToString());
 				}
 			}
 		}
