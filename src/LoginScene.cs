@@ -19,7 +19,7 @@ public class LoginScene : MonoBehaviour
             SingleClass<GameInit>.Instance.setBgRandomNum();
             // Half the screen height in units of 100 pixels, e.g. 1920 gives 9.6.
             SingleClass<GameInit>.Instance.CurrCamareSize = Screen.height / 2f / 100f;
-            GameObject bg = SingleClass<UIWindowMgr>.Instance.LoadWindow(WindowType.LoginBg);
+            SingleClass<UIWindowMgr>.Instance.LoadWindow(WindowType.LoginBg);
             SingleClass<UISceneMgr>.Instance.LoadScene(UISceneType.Login);
             isHave = true;
         }

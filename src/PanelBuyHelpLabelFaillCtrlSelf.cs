@@ -7,12 +7,10 @@ public class PanelBuyHelpLabelFaillCtrlSelf : MonoBehaviour
     {
         // Both Start and OnEnable refresh the label, so the count is current on first show and on
         // each re-enable.
-        int num = FaillTimesDataManager.Instance.getoTimesByGkId(0);
-        gameObject.GetComponent<UILabel>().text = num.ToString();
+        gameObject.GetComponent<UILabel>().text = FaillTimesDataManager.Instance.getoTimesByGkId(0).ToString();
     }
     void OnEnable()
     {
-        int num = FaillTimesDataManager.Instance.getoTimesByGkId(0);
-        gameObject.GetComponent<UILabel>().text = num.ToString();
+        gameObject.GetComponent<UILabel>().text = FaillTimesDataManager.Instance.getoTimesByGkId(0).ToString();
     }
 }
