@@ -18,7 +18,7 @@ public class UIGacha : MonoBehaviour
     BuffBase buffBase;
     GachaData gachadata;
 
-    int index = 0;
+    int clickStep = 0;
 
     [SerializeField] UILabel continueLabel;
     [SerializeField] UILabel tipLabel;
@@ -62,7 +62,7 @@ public class UIGacha : MonoBehaviour
             default:break;
         }
         // -1 blocks clicks on the background until the continue label shows and sets it to 0.
-        index = -1;
+        clickStep = -1;
     }
 
     /// <summary>
@@ -131,7 +131,7 @@ public class UIGacha : MonoBehaviour
     {
         continueLabel.gameObject.SetActive(true);
 
-        index = 0;
+        clickStep = 0;
     }
 
     /// <summary>
@@ -141,14 +141,14 @@ public class UIGacha : MonoBehaviour
     {
         // The first click moves the item; the second click closes the panel, records the ad time
         // and applies the buff.
-        if (index == 0)
+        if (clickStep == 0)
         {
-            index++;
+            clickStep++;
             buff_Item.MoveAnimation();
         }
-        else if (index == 1)
+        else if (clickStep == 1)
         {
-            index = 0;
+            clickStep = 0;
             gameObject.SetActive(false);
             GameDataManager.LastVideoAdvertTime = System.DateTime.Now.Ticks.ToString();
             GachaButton.Instance.CalculationTime();
