@@ -1,7 +1,8 @@
 // Stand-in for Unity's UnityEngine.Animator, Animation (legacy), AnimationClip and AnimationEvent.
-// Nothing is drawn: a clip is a name, a length and its events, written in the view. Playing a clip runs its clock on
-// game time (Time.deltaTime, times the animator's speed); each event, when its time comes, calls its
-// method on the component's GameObject by SendMessage, as Unity's animation events do.
+// Nothing is drawn: a clip is a name, a length and its events, written in the view. Playing a clip
+// runs its clock on game time (Time.deltaTime, times the animator's speed); each event, when its
+// time comes, calls its method on the component's GameObject by SendMessage, as Unity's animation
+// events do.
 using System;
 using System.Collections.Generic;
 
