@@ -67,10 +67,10 @@ public class GKoneRenMgr : RenMgrBase
                     else if (gameObject.tag=="BlackRen")
                     {
                         // A white projectile on the black character ends the round with a hit
-                        // sound.
+                        // sound; when both characters are hit in the same frame it ends only once.
                         ToDead();
                         SingleClass<MusicMgr>.Instance.PlayMusci( coll_gun, "hit");
-                        fightCtrl.Over();
+                        if (!fightCtrl.isOver) fightCtrl.Over();
                     }
                     break;
                 case "BlackGun":
@@ -80,7 +80,7 @@ public class GKoneRenMgr : RenMgrBase
                         // sound.
                         ToDead();
                         SingleClass<MusicMgr>.Instance.PlayMusci( coll_gun, "hit");
-                        fightCtrl.Over();
+                        if (!fightCtrl.isOver) fightCtrl.Over();
                     }
                     else if (gameObject.tag == "BlackRen")
                     {

@@ -105,6 +105,18 @@ public class FightTests
     }
 
     [Fact]
+    public void BothFiguresHitInOneFrameEndTheRoundOnceAndOfferTheVideo()
+    {
+        // Untapped, level 1's first pieces land on the wrong figures together: one game over, and the results
+        // window reaches its continue-by-video offer.
+        string output = PlayRun.Run(PlayRun.NewData(), Script(1, new double[0], 26));
+        Assert.Contains("[23.57] sound: hit on GunBlack", output);
+        Assert.Contains("[23.57] sound: hit on GunWhite", output);
+        Assert.Single(Regex.Matches(output, "Game_Over_Level_1"));
+        Assert.Contains("label VideoBtn/AdCountdownLabel: 3", Shows(output).Last());
+    }
+
+    [Fact]
     public void LevelSevenSwitchesFromItsStickModeToItsBrickModeAtItsScoreThenEnds()
     {
         // Six catches in the FightCtrl_1 mode make 12, the seed's switch score: FightCtrl_7 moves the player to a
